@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DDOL : MonoBehaviour
+{
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}
