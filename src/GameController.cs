@@ -278,6 +278,11 @@ public class GameController : MonoBehaviour
     //called from photon netwoek manager
     public void ClientPhotonJoinRoom()//my ich, this is for Photon
     {
+        // The room was joined from the menu; its players are added to this scene's controller.
+        foreach (PhotonPlayer photonPlayer in PhotonNetwork.playerList)
+        {
+            AddPhotonPlayer(photonPlayer);
+        }
     }
 
     void OnFailedToConnect(NetworkConnectionError error)
@@ -999,7 +1004,8 @@ public class GameController : MonoBehaviour
     {
         Troops mytroops = GetTroopsFromTurn(allPlayers[currentPlayerID].turnColor);
         // The soldier is moved at once only when every soldier of this player is still at home.
-        // Otherwise the path is only shown, and the move waits for the destination choice.
+        // Otherwise the path is shown, and the move waits for the destination choice (a tap on the
+        // spot).
         if (selectedField == mytroops.startField)
         {
             selectedSoldier.SetAllFieldsInPath(new List<Field>(1) { selectedField });
@@ -1014,10 +1020,7 @@ public class GameController : MonoBehaviour
                     break;
                 }
             }
-            if (start)
-            {
-                ChangeState(MyState.inCharacterMove);
-            }
+            ChangeState(start ? MyState.inCharacterMove : MyState.chooseDestination);
         }
         else if (diceSteps == 6)
         {
@@ -1034,10 +1037,7 @@ public class GameController : MonoBehaviour
                     break;
                 }
             }
-            if (start)
-            {
-                ChangeState(MyState.inCharacterMove);
-            }
+            ChangeState(start ? MyState.inCharacterMove : MyState.chooseDestination);
         }
     }//fi_SIIH
 
@@ -1455,14 +1455,16 @@ public class GameController : MonoBehaviour
         Player player1 = new Player();
         player1.turnColor = instance.selectedChoice;
         player1.IsAI = false;
+        player1.ApplyPhotonPlayer(photonPlayer);
+        if (photonPlayer.IsLocal)
+        {
+            mePlayer = player1;
+        }
 
-        instance.NewPlayerAdd(player1);
-        
         //for ply name
         Constants.myColor = player1.turnColor;
 
-        // NewPlayerAdd has already added player1 when its colour was new, so adding it again here
-        // can leave the same Player in allPlayers twice.
+        // Added once; the online level is started by StartMultiPlay, not by the colour choice.
         allPlayers.Add(player1);
     }
     public void SelectedSoldierChangeLayer()

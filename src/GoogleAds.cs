@@ -65,9 +65,9 @@ public class GoogleAds : MonoBehaviour
 
     public void RequestRewardedAds()
     {
-        // Needs Start to have run, because rewardBasedVideoAd is assigned there. ShowRewardedAds
-        // can show only what this has loaded.
-        this.rewardBasedVideoAd.LoadAd(new AdRequest.Builder().Build(), rewardId);
+        // Loads through the library's shared rewarded object, so it works before Start has run.
+        // ShowRewardedAds can show only what this has loaded.
+        RewardBasedVideoAd.Instance.LoadAd(new AdRequest.Builder().Build(), rewardId);
     }
 
 

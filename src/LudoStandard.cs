@@ -89,7 +89,7 @@ public class LudoStandard : MonoBehaviour, Game
                             // is empty or holds this piece, the house handling runs. If an
                             // opponent holds it, the path becomes just the start field and the
                             // move starts. If another of our own pieces holds it, nothing happens.
-                            if (GameController.instance.selectedSoldier.posOnField == PosOnField.inHouseStart)
+                            if (GameController.instance.selectedSoldier.posOnField == PosOnField.inHome)
                             {
                                 Soldier soldier = GameController.instance.GetTroopsFromTurn(GameController.instance.whoisPlaing).startField.Owner;
 
@@ -134,7 +134,7 @@ public class LudoStandard : MonoBehaviour, Game
 
                             GameController.instance.selectedSoldier = hit.transform.GetComponent<Soldier>();
 
-                            if (GameController.instance.selectedSoldier.posOnField == PosOnField.inHouseStart)
+                            if (GameController.instance.selectedSoldier.posOnField == PosOnField.inHome)
                             {
                                 Soldier soldier = GameController.instance.GetTroopsFromTurn(GameController.instance.whoisPlaing).startField.Owner;
 
@@ -172,7 +172,7 @@ public class LudoStandard : MonoBehaviour, Game
                             GameController.instance.TurnOffSpotsForSelected();
 
                             // This tests the stored selectedField, not the touched field.
-                            if (GameController.instance.selectedField.fieldPlace == PosOnField.inHouseStart)
+                            if (GameController.instance.selectedField.fieldPlace == PosOnField.inHome)
                             {
                                 Soldier soldier = GameController.instance.GetTroopsFromTurn(GameController.instance.whoisPlaing).startField.Owner;
 
@@ -383,6 +383,7 @@ public class LudoStandard : MonoBehaviour, Game
 
     public void MultiplayerStartLevel()
     {
+        SingleStartLevel();
     }
 
     public void ShooseCharacterStateAI()

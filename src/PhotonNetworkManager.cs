@@ -14,6 +14,7 @@ public class PhotonNetworkManager : Photon.PunBehaviour
     void Awake()
     {
         DontDestroyOnLoad(this.gameObject);
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
         photonView = PhotonView.Get(this);
         if (Instance == null)
         {

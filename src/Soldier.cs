@@ -282,7 +282,7 @@ public class Soldier : MonoBehaviour {
 
     public void RestartMeToStart(Field restartField) {
         agent.Stop();
-        posOnField = PosOnField.inHouse;
+        posOnField = PosOnField.inHome;
         transform.position = restartField.transform.position;
         transform.rotation = restartField.transform.rotation;
         agent.SetDestination(transform.position);

@@ -18,7 +18,7 @@ public class TouchOnScreen : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
         if (GameController.instance.allPlayers.Count > 0) {
             // No touch input while the current player's soldier is out or controlled by AI.
             if (GameController.instance.allPlayers[GameController.instance.currentPlayerID] != null &&
-                GameController.instance.allPlayers[GameController.instance.currentPlayerID].myState == eSoldier.out_soldier ||
+                GameController.instance.allPlayers[GameController.instance.currentPlayerID].myState == MyState.notMyTurn ||
                 GameController.instance.allPlayers[GameController.instance.currentPlayerID] != null &&
                 GameController.instance.allPlayers[GameController.instance.currentPlayerID].IsAI){
                 return;
@@ -27,7 +27,7 @@ public class TouchOnScreen : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
         for (int i = 0; i < Input.touchCount; i++) {
             if (RectTransformUtility.RectangleContainsScreenPoint(GetComponent<RectTransform>(), Input.GetTouch(i).position, eventData.pressEventCamera)) {
-                if (!RectTransformUtility.RectangleContainsScreenPoint(joystickRect, Input.GetTouch(i).position, eventData.pressEventCamera)) {
+                if (joystickRect == null || !RectTransformUtility.RectangleContainsScreenPoint(joystickRect, Input.GetTouch(i).position, eventData.pressEventCamera)) {
                     // Only the touch at the released pointer's position counts as a tap, so other
                     // fingers on screen are ignored.
                     if (Input.GetTouch(i).position == eventData.position) {
@@ -51,7 +51,7 @@ public class TouchOnScreen : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
             Debug.LogError("broj touch count: " + Input.touchCount);
             
             bool isTouchInRect = RectTransformUtility.RectangleContainsScreenPoint(GetComponent<RectTransform>(), Input.GetTouch(i).position, eventData.pressEventCamera);
-            bool isTouchOverJoystick = RectTransformUtility.RectangleContainsScreenPoint(joystickRect, Input.GetTouch(i).position, eventData.pressEventCamera);
+            bool isTouchOverJoystick = joystickRect != null && RectTransformUtility.RectangleContainsScreenPoint(joystickRect, Input.GetTouch(i).position, eventData.pressEventCamera);
 
             // Touches over the joystick rect are left for the joystick and never start a board
             // tap.

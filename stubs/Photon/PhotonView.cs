@@ -1,0 +1,89 @@
+// Stand-in for Photon PUN classic's PhotonView: identifies a networked object and sends RPCs, which
+// run the [PunRPC] methods of the scripts on its GameObject when this client is among the targets.
+using System;
+using System.Reflection;
+using UnityEngine;
+
+public class PhotonView : MonoBehaviour
+{
+    private static int lastSceneViewId;
+    private int id;
+
+    /// <summary>Actor number of the owner; 0 for a scene object (owned by the master client).</summary>
+    public int ownerId;
+
+    /// <summary>Scene views get the next free id when first asked, as the editor would assign one.</summary>
+    public int viewID
+    {
+        get { if (id == 0) id = ++lastSceneViewId; return id; }
+        set { id = value; }
+    }
+
+    public PhotonPlayer owner
+    {
+        get { return Array.Find(PhotonNetwork.playerList, p => p.ID == ownerId && ownerId != 0); }
+    }
+
+    public bool isMine
+    {
+        get { return owner != null ? owner.IsLocal : PhotonNetwork.isMasterClient; }
+    }
+
+    public static PhotonView Get(Component component)
+    {
+        return component.GetComponent<PhotonView>();
+    }
+
+    public static PhotonView Get(GameObject gameObj)
+    {
+        return gameObj.GetComponent<PhotonView>();
+    }
+
+    public void RPC(string methodName, PhotonTargets target, params object[] parameters)
+    {
+        PhotonNetwork.Rpc(this, methodName, target, parameters ?? new object[0]);
+    }
+
+    /// <summary>An RPC that reached this client from another one (see PhotonServer.RpcAs).</summary>
+    internal static void Deliver(int viewID, string method, object[] args)
+    {
+        foreach (PhotonView view in FindObjectsOfType<PhotonView>())
+        {
+            if (view.viewID == viewID) { view.Execute(method, args); return; }
+        }
+        Debug.LogError("Received RPC \"" + method + "\" for viewID " + viewID + " but this PhotonView does not exist!");
+    }
+
+    /// <summary>Runs the [PunRPC] method on every script of this GameObject that has it.</summary>
+    internal void Execute(string method, object[] args)
+    {
+        bool found = false;
+        foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour>())
+        {
+            if (behaviour == null) continue;
+            MethodInfo info = PhotonNetwork.FindMethod(behaviour.GetType(), method, true);
+            if (info == null) continue;
+            found = true;
+            ParameterInfo[] parameters = info.GetParameters();
+            if (parameters.Length != args.Length)
+            {
+                Debug.LogError("PhotonView with ID " + viewID + " has no method \"" + method + "\" that takes " + args.Length + " argument(s).");
+                continue;
+            }
+            object[] call = new object[args.Length];
+            for (int i = 0; i < args.Length; i++) call[i] = Convert(args[i], parameters[i].ParameterType);
+            PhotonNetwork.Invoke(behaviour, info, call);
+        }
+        if (!found)
+        {
+            Debug.LogError("PhotonView with ID " + viewID + " has no method \"" + method + "\" marked with the [PunRPC](C#) or @PunRPC(JS) property! Args: " + args.Length);
+        }
+    }
+
+    private static object Convert(object value, Type type)
+    {
+        if (value == null || type.IsInstanceOfType(value) || !(value is IConvertible)) return value;
+        try { return System.Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture); }
+        catch (Exception) { return value; }
+    }
+}
