@@ -17,26 +17,33 @@ public static partial class Host
     public const int LoopFields = 40;
 
     static GameObject spotPrefab;
+    static bool setUp;
 
     /// <summary>Registers scenes 0 (menu) and 1-4 (maps 1-4) and the assets and prefabs the code loads.</summary>
     public static void Setup()
     {
+        setUp = true;
         HookOutput();
         EngineLoop.RegisterScene(0, "Menu", () => BuildScene(0));
         for (int map = 1; map <= 4; map++) { int m = map; EngineLoop.RegisterScene(m, "Map" + m, () => BuildScene(m)); }
 
-        // The catalogue asset as the editor saved it: filled by its own InitializeData.
-        Characters chars = ScriptableObject.CreateInstance<Characters>();
-        chars.InitializeData();
-        Resources.Register("charactersData", chars);
-        Helpers.CharactersData = null;
-
+        Characters chars = RegisterCatalogue();
         spotPrefab = BuildSpot();
         Resources.Register("Spot", spotPrefab);
         Resources.Register("View/LudoStandardView", BuildView());
         Resources.Register("UGUIPrefabs/SwipePrefabUGUIMaps", BuildSwipeItem("SwipePrefabUGUIMaps"));
         Resources.Register("UGUIPrefabs/SwipePrefabUGUI", BuildSwipeItem("SwipePrefabUGUI"));
         foreach (OldCharacterData c in chars.allCharacters) Resources.Register(c.PrefabPath, BuildSoldier(c.PrefabPath));
+    }
+
+    /// <summary>The catalogue asset as the editor saved it (filled by its own InitializeData), fresh as at a start.</summary>
+    static Characters RegisterCatalogue()
+    {
+        Characters chars = ScriptableObject.CreateInstance<Characters>();
+        chars.InitializeData();
+        Resources.Register("charactersData", chars);
+        Helpers.CharactersData = null;
+        return chars;
     }
 
     // ---------------- helpers ----------------
@@ -341,10 +348,8 @@ public static partial class Host
         Transform main = Panel(t, "pnlMain", null);
         Label(main, "lblTitle", "Ludo", 0, 400);
         GameObject input = Ui("InputField", main, 0, 200, 600, 80, typeof(Image), typeof(InputField));
-        Text placeholder = Label(input.transform, "Placeholder", "Enter your name...");
-        Text inputText = Label(input.transform, "Text", "");
-        input.GetComponent<InputField>().textComponent = inputText;
-        input.GetComponent<InputField>().placeholder = placeholder;
+        Label(input.transform, "Placeholder", "Enter your name...");
+        input.GetComponent<InputField>().textComponent = Label(input.transform, "Text", "");
         Btn(main, "btnSinglePlayer", "Single Player", 0, 50, view, "OpenPanel", "pnlMaps").gameObject.AddComponent<OnClickEventBinder>().methodName = "SinglePlayer";
         Btn(main, "btnMultiplayer", "Multiplayer", 0, -50, view, "OpenPanel", "pnlMaps").gameObject.AddComponent<OnClickEventBinder>().methodName = "MultiPlayer";
         Btn(main, "btnSettings", "Settings", 0, -150, view, "OpenPanel", "pnlSettings");

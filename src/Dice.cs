@@ -36,7 +36,7 @@ public class Dice : MonoBehaviour
         valuePredefined,
     }
 
-    void Start()
+    void Awake()
     {
         distance = Vector3.Distance(transform.Find("1").position, transform.Find("6").position);
         rigidbody = gameObject.AddComponent<Rigidbody>();

@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public interface Game
 {
+    bool IsGameRunning { get; set; }
+
     void TouchScreen(Vector3 positionOfTouch);
 
     void CallMethod(string methodName);

@@ -15,8 +15,9 @@ public class TouchOnScreen : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
     }
 
     public void OnPointerUp(PointerEventData eventData) {
-        if (GameController.instance.allPlayers.Count > 0) {
-            // No touch input while the current player's soldier is out or controlled by AI.
+        if (GameController.instance.game.IsGameRunning && GameController.instance.allPlayers.Count > 0) {
+            // Once the game runs, no touch input while the current player's soldier is out or
+            // controlled by AI. Before it, every colour can still be chosen.
             if (GameController.instance.allPlayers[GameController.instance.currentPlayerID] != null &&
                 GameController.instance.allPlayers[GameController.instance.currentPlayerID].myState == MyState.notMyTurn ||
                 GameController.instance.allPlayers[GameController.instance.currentPlayerID] != null &&

@@ -1,8 +1,7 @@
 // Stand-in for the Google Mobile Ads plugin (GoogleMobileAds.Api): no ad network, no native views.
-// An ad loads as soon as it is requested and shows at once; its events are raised synchronously,
-// on the caller's thread (callers subscribe before they load, so none is missed); an exception
-// in a handler is logged, not thrown at the caller. Banners'
-// visible state and every ad shown are readable (BannerView.All, IsVisible, MobileAds.Shown).
+// An ad loads as soon as it is requested and shows at once; its events are raised synchronously
+// (callers subscribe before they load, so none is missed), and an exception in a handler is logged,
+// not thrown at the caller. Readable state: BannerView.All / IsVisible, MobileAds.Shown.
 using System;
 using System.Collections.Generic;
 

@@ -29,10 +29,7 @@ public static class PhotonNetwork
     public static PhotonPlayer masterClient { get { return inRoom ? current.Master : null; } }
 
     /// <summary>The rooms listed in the last room list update of the lobby.</summary>
-    public static RoomInfo[] GetRoomList()
-    {
-        return roomList;
-    }
+    public static RoomInfo[] GetRoomList() { return roomList; }
 
     public static bool ConnectUsingSettings(string gameVersion)
     {
@@ -234,10 +231,7 @@ public static class PhotonNetwork
         }
     }
 
-    internal static void Later(Action action)
-    {
-        PhotonDispatcher.Enqueue(action);
-    }
+    internal static void Later(Action action) { PhotonDispatcher.Enqueue(action); }
 
     /// <summary>Calls the named PUN callback on every active MonoBehaviour that has it.</summary>
     internal static void Send(string callback, params object[] args)
@@ -308,10 +302,7 @@ internal class PhotonDispatcher : MonoBehaviour
         queue.Add(new KeyValuePair<int, Action>(Time.frameCount, action));
     }
 
-    internal static void Clear()
-    {
-        queue.Clear();
-    }
+    internal static void Clear() { queue.Clear(); }
 
     void Update()
     {

@@ -91,10 +91,7 @@ public static class PhotonServer
         return player;
     }
 
-    internal static Room Find(string roomName)
-    {
-        return rooms.FirstOrDefault(r => r.Name == roomName);
-    }
+    internal static Room Find(string roomName) { return rooms.FirstOrDefault(r => r.Name == roomName); }
 
     /// <summary>What the lobby lists: visible, open rooms, as snapshots.</summary>
     internal static RoomInfo[] Listed()
@@ -169,8 +166,5 @@ public static class PhotonServer
     }
 
     /// <summary>Lobby members get a fresh room list whenever a room changes.</summary>
-    internal static void RoomListChanged()
-    {
-        PhotonNetwork.RoomListChanged();
-    }
+    internal static void RoomListChanged() { PhotonNetwork.RoomListChanged(); }
 }

@@ -48,10 +48,7 @@ public class PhotonPlayer
     public string NickName { get; set; }
     public bool IsLocal { get; private set; }
 
-    public override string ToString()
-    {
-        return string.Format("#{0:00} '{1}'", ID, NickName);
-    }
+    public override string ToString() { return string.Format("#{0:00} '{1}'", ID, NickName); }
 }
 
 public class TypedLobby
@@ -82,27 +79,20 @@ public class RoomInfo
     protected int playerCount;
 
     protected RoomInfo(string name, RoomOptions options)
-    {
-        Name = name;
-        open = options.IsOpen;
-        visible = options.IsVisible;
-        MaxPlayers = options.MaxPlayers;
-        CustomProperties = new ExitGames.Client.Photon.Hashtable();
-        if (options.CustomRoomProperties != null)
-        {
-            foreach (var pair in options.CustomRoomProperties) CustomProperties[pair.Key] = pair.Value;
-        }
-    }
+        : this(name, options.IsOpen, options.IsVisible, 0, options.MaxPlayers, options.CustomRoomProperties) { }
 
     internal RoomInfo(RoomInfo source)
+        : this(source.Name, source.open, source.visible, source.playerCount, source.MaxPlayers, source.CustomProperties) { }
+
+    private RoomInfo(string name, bool open, bool visible, int playerCount, byte maxPlayers, ExitGames.Client.Photon.Hashtable properties)
     {
-        Name = source.Name;
-        open = source.open;
-        visible = source.visible;
-        playerCount = source.playerCount;
-        MaxPlayers = source.MaxPlayers;
+        Name = name;
+        this.open = open;
+        this.visible = visible;
+        this.playerCount = playerCount;
+        MaxPlayers = maxPlayers;
         CustomProperties = new ExitGames.Client.Photon.Hashtable();
-        foreach (var pair in source.CustomProperties) CustomProperties[pair.Key] = pair.Value;
+        if (properties != null) foreach (var pair in properties) CustomProperties[pair.Key] = pair.Value;
     }
 
     public string Name { get; private set; }
@@ -125,9 +115,7 @@ public class Room : RoomInfo
     internal readonly List<PhotonPlayer> players = new List<PhotonPlayer>();
     internal int lastActorNumber;
 
-    internal Room(string name, RoomOptions options) : base(name, options)
-    {
-    }
+    internal Room(string name, RoomOptions options) : base(name, options) { }
 
     public new bool IsOpen
     {

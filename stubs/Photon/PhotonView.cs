@@ -29,15 +29,8 @@ public class PhotonView : MonoBehaviour
         get { return owner != null ? owner.IsLocal : PhotonNetwork.isMasterClient; }
     }
 
-    public static PhotonView Get(Component component)
-    {
-        return component.GetComponent<PhotonView>();
-    }
-
-    public static PhotonView Get(GameObject gameObj)
-    {
-        return gameObj.GetComponent<PhotonView>();
-    }
+    public static PhotonView Get(Component component) { return component.GetComponent<PhotonView>(); }
+    public static PhotonView Get(GameObject gameObj) { return gameObj.GetComponent<PhotonView>(); }
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {

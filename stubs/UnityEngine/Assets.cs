@@ -11,10 +11,12 @@ namespace UnityEngine
         static readonly Dictionary<string, Shader> s_Shaders = new Dictionary<string, Shader>();
         static readonly Dictionary<string, int> s_Ids = new Dictionary<string, int>();
         Shader() { }
-        /// <summary>A shader for any non-empty name (the same object for the same name); null for null or empty.</summary>
+        // The shaders a build holds: the engine's built-in ones and the post-processing stack's hidden ones.
+        static readonly HashSet<string> s_BuiltIn = new HashSet<string> { "Standard", "Unlit/Color", "Unlit/Texture", "Sprites/Default", "UI/Default" };
+        /// <summary>The shader of that name (the same object for the same name); null for a name the build does not hold.</summary>
         public static Shader Find(string name)
         {
-            if (string.IsNullOrEmpty(name)) return null;
+            if (string.IsNullOrEmpty(name) || !(s_BuiltIn.Contains(name) || name.StartsWith("Hidden/Post FX/"))) return null;
             lock (s_Shaders)
             {
                 if (!s_Shaders.TryGetValue(name, out Shader s) || !Alive(s)) s_Shaders[name] = s = new Shader { name = name };

@@ -1,7 +1,7 @@
 // Stand-in for Unity's UnityEngine.UI Selectable, Button, Slider and InputField: the interactive
 // UI controls. Button carries its click event (the host invokes it), Slider clamps its value to
 // [minValue, maxValue] and raises onValueChanged when the value changes, InputField keeps its text
-// and shows it in its text component.
+// and shows it in its text component (the placeholder only while it is empty).
 using UnityEngine.Events;
 
 namespace UnityEngine.UI {
@@ -65,20 +65,29 @@ namespace UnityEngine.UI {
 
     public class InputField : Selectable {
         [SerializeField] protected Text m_TextComponent;
+        [SerializeField] protected Graphic m_Placeholder;
         [SerializeField] protected string m_Text = string.Empty;
 
         // The Text child that displays what was typed.
         public Text textComponent {
             get { return m_TextComponent; }
-            set { m_TextComponent = value; if (m_TextComponent != null) m_TextComponent.text = m_Text; }
+            set { m_TextComponent = value; UpdateLabel(); }
+        }
+
+        // Shown (enabled) only while the text is empty.
+        public Graphic placeholder {
+            get { return m_Placeholder; }
+            set { m_Placeholder = value; UpdateLabel(); }
         }
 
         public string text {
             get { return m_Text; }
-            set {
-                m_Text = value ?? string.Empty;
-                if (m_TextComponent != null) m_TextComponent.text = m_Text;
-            }
+            set { m_Text = value ?? string.Empty; UpdateLabel(); }
+        }
+
+        protected void UpdateLabel() {
+            if (m_TextComponent != null) m_TextComponent.text = m_Text;
+            if (m_Placeholder != null) m_Placeholder.enabled = m_Text.Length == 0;
         }
     }
 }
