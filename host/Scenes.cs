@@ -278,14 +278,15 @@ public static partial class Host
 
     // ---------------- prefabs ----------------
 
-    /// <summary>Path marker: tagged Field so a tap on it picks the destination.</summary>
+    /// <summary>Path marker: tagged Field so a tap on it picks the destination; its box stands taller than a
+    /// soldier, so a tap on a spot where an enemy stands (a capture) hits the spot first.</summary>
     static GameObject BuildSpot()
     {
         GameObject go = PrefabRoot("Spot", false);
         go.tag = "Field";
         BoxCollider box = Add<BoxCollider>(go);
-        box.center = new Vector3(0, 0.1f, 0);
-        box.size = new Vector3(1.2f, 0.2f, 1.2f);
+        box.center = new Vector3(0, 1.25f, 0);
+        box.size = new Vector3(1.2f, 2.5f, 1.2f);
         Add<Spot>(go);
         return go;
     }
@@ -304,7 +305,7 @@ public static partial class Host
         Add<NavMeshAgent>(go);
         Add<Animator>(go);
         Soldier s = Add<Soldier>(go);
-        s.audioWalk = "Soldier/Footsteps";
+        s.audioWalk = "Footsteps"; // a clip name: PlayEffect finds it under Effects/Soldier, StopEffect matches it
 
         GameObject trigger = Obj("SoldierTrigger", go.transform, typeof(SphereCollider));
         trigger.tag = "SoldierTrigger";

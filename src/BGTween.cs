@@ -1823,6 +1823,9 @@ public class BGTween : MonoBehaviour
 			case TransformEdit.Scale:
 				transform.localScale = vector3ValueEnd;
 				break;
+			case TransformEdit.AnchoredPosition:
+				GetComponent<RectTransform>().anchoredPosition = vector3ValueEnd;
+				break;
 			}
 			break;
 		case Type.Vector2:

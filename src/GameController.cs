@@ -509,12 +509,11 @@ public class GameController : MonoBehaviour
                 }
                 else
                 {
-                    allPlayers[currentPlayerID].FirstTimeCounter = 3;
+                    // Cleared before ChangeState moves on to the next player, as for a human.
+                    allPlayers[currentPlayerID].FirstTimeCounter = 0;
                     ChangeState(MyState.notMyTurn);
                 }
             }
-            // This also runs after ChangeState(notMyTurn) has already moved currentPlayerID on, so
-            // at that point it resets the next player's counter, not this one's.
             if (allPlayers[currentPlayerID].FirstTimeCounter == 3)
             {
                 allPlayers[currentPlayerID].FirstTimeCounter = 0;

@@ -102,7 +102,7 @@ public static class Helpers
 		{
 			DateTime saved = Convert.ToDateTime (currentDateFormated);
 
-			if (saved.Day != currentDate.Day)
+			if (saved.Date != currentDate.Date)
 			{
 				willBonus = (100);
 			}
@@ -485,7 +485,7 @@ public static class Helpers
 		byte G = (byte)(Convert.ToInt32("0x" + hexColor[4] + hexColor[5], 16));
 		byte B = (byte)(Convert.ToInt32("0x" + hexColor[6] + hexColor[7], 16));
 
-		return new Color32(A, R, G, B);
+		return new Color32(R, G, B, A);
 	}
 
 	public static void CheckIfFolderExists (string parentFolder, string path)
@@ -549,7 +549,7 @@ public static class Helpers
 	public static string NiceTimeFormatFromSecounds(float secondsToConvert)
 	{
 		float minutes = Mathf.Floor(secondsToConvert / 60);
-		float seconds = Mathf.RoundToInt(secondsToConvert % 60);
+		float seconds = Mathf.Floor(secondsToConvert % 60);
 
 		string s = string.Format ("{0:0}:{1:00}", minutes, seconds);
 

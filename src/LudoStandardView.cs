@@ -102,6 +102,12 @@ public class LudoStandardView : MonoBehaviour, View
         Init();
     }
 
+    // The kept Shop outlives this view; a view left behind by a scene load must not get purchases.
+    void OnDestroy()
+    {
+        shop.onItemBought -= PurchaseReceived;
+    }
+
     /// <summary>
     /// The daily notification is deleted before a new one is scheduled, so repeated calls leave
     /// only one pending reminder, half an hour from now.
@@ -255,6 +261,9 @@ public class LudoStandardView : MonoBehaviour, View
                 GlobalNotification("Please enter your name!", true);
             }
 
+            btnBuy = allPanels["pnlMaps"].transform.Find("btnUnlockGame").GetComponent<Button>();
+            btnRestore = allPanels["pnlMaps"].transform.Find("btnRestore").GetComponent<Button>();
+
             // A stored flag of 1 means the full game was bought earlier, so everything is unlocked
             // again here without a new purchase.
             if (PlayerPrefs.HasKey(PlayerPrefsData.unlockedGame.ToString()))
@@ -277,9 +286,6 @@ public class LudoStandardView : MonoBehaviour, View
                 allPanels["pnlMaps"].transform.Find("btnRemoveBanner").gameObject.SetActive(false);
                 allPanels["pnlMaps"].transform.Find("btnExtraCoins").gameObject.SetActive(false);
             }
-
-            btnBuy = allPanels["pnlMaps"].transform.Find("btnUnlockGame").GetComponent<Button>();
-            btnRestore = allPanels["pnlMaps"].transform.Find("btnRestore").GetComponent<Button>();
 
             // Buy and restore appear only while the game is still locked; UnlockGameResponce hides
             // them later.
@@ -1055,7 +1061,7 @@ public class LudoStandardView : MonoBehaviour, View
 
             Helpers.CharactersData.allDecks[GameController.instance.deckNumber].Unlocked = true;
 
-            deckScroll.transform.GetChild(0).GetChild(GameController.instance.deckNumber).Find("pnlLocked/bntLocked").gameObject.SetActive(false);
+            deckScroll.transform.GetChild(0).GetChild(GameController.instance.deckNumber).Find("pnlLocked").gameObject.SetActive(false);
 
             Coins();
 

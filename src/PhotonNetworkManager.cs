@@ -223,7 +223,7 @@ public class PhotonNetworkManager : Photon.PunBehaviour
 
     private void OnMasterClientSwitched(PhotonPlayer newMasterClient)
     {
-        PhotonNetwork.LeaveRoom(true);
+        PhotonNetwork.Disconnect(); // leaves the room; the next game connects again (ConnectMeToPhoton)
     }
 
     void SendMessageOverRPC()
@@ -274,7 +274,7 @@ public class PhotonNetworkManager : Photon.PunBehaviour
 
     public void GetCurrentData()
     {
-        photonView.RPC("GetCurrentDataFromServer", PhotonTargets.MasterClient, GameController.instance.mePlayer.photonPlayer);
+        photonView.RPC("GetCurrentDataFromServer", PhotonTargets.MasterClient, PhotonNetwork.player);
     }
 
     [PunRPC]

@@ -153,7 +153,7 @@ public class PlayerDatabase : MonoBehaviour {
     void RemovePlayerFromList(NetworkPlayer nPlayer) {
         for(int i = 0; i < PlayerList.Count; i++) {
             if(PlayerList[i].networkPlayer == int.Parse(nPlayer.ToString())) {
-                PlayerList.RemoveAt(i);
+                PlayerList.RemoveAt(i--); // the next entry moves into i
                 GameController.instance.SetTeamMembers();
             }
         }
@@ -407,6 +407,7 @@ public class PlayerDatabase : MonoBehaviour {
                 } catch(Exception e) {
                     Debug.LogError("Receiving data proble. " + e);
                 }
+                jsonSplited = string.Empty; // the next list starts afresh
             }
         }
     }

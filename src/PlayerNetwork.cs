@@ -4,7 +4,8 @@ public class PlayerNetwork : MonoBehaviour
 {
     public static PlayerNetwork Instance;
 
-    public string PlayerName { get; set; }
+    // The name the player typed in the menu, kept in Constants.PLAYER_NAME.
+    public string PlayerName { get { return Constants.PLAYER_NAME; } set { Constants.PLAYER_NAME = value; } }
 
     void Awake()
     {

@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>Starts the program as a user would, with fresh saved settings, and drives it by commands.</summary>
 static class Play
 {
-    public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "ludo-tests-prefs.json");
+    public static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "ludo-tests-prefs-" + System.Environment.ProcessId + ".json");
 
     /// <summary>A first start on a new install: no saved settings, every service fresh.</summary>
     public static List<string> NewInstall()
@@ -25,6 +25,7 @@ static class Play
         Constants.EXTRA_COINS = false;
         PhotonServer.Reset();
         MobileAds.Reset();
+        Prime31.IAP.ClearForTest();
         Network.Disconnect();
         CallNotificationManager.Scheduled.Clear();
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -1,5 +1,5 @@
 // Stand-in for Photon PUN classic's client (PhotonNetwork): connects to the in-process server
-// (PhotonServer), joins the lobby, creates/joins/leaves rooms. Each operation's answer and each PUN
+// (PhotonServer), joins the lobby, creates/joins/leaves rooms, disconnects. Each operation's answer and each PUN
 // callback arrives on a later frame, sent by name (by reflection, with PUN's argument shapes) to
 // every active MonoBehaviour that has the method, through a hidden DontDestroyOnLoad object.
 using System;
@@ -141,6 +141,22 @@ public static class PhotonNetwork
             Later(ReachMaster);
         });
         return true;
+    }
+
+    /// <summary>Disconnects, leaving the room if in one: OnLeftRoom (if it was), then OnDisconnectedFromPhoton.</summary>
+    public static void Disconnect()
+    {
+        if (state == State.Disconnected) return;
+        state = State.Busy;
+        Later(() =>
+        {
+            bool left = PhotonServer.Leave(local);
+            current = null;
+            roomList = new RoomInfo[0];
+            state = State.Disconnected;
+            if (left) Send("OnLeftRoom");
+            Send("OnDisconnectedFromPhoton");
+        });
     }
 
     private static void ReachMaster()

@@ -28,6 +28,12 @@ namespace Prime31
             bought.Add(productId);
         }
 
+        /// <summary>For tests only: a new store account, with nothing bought.</summary>
+        public static void ClearForTest()
+        {
+            bought.Clear();
+        }
+
         public static void init(string androidPublicKey)
         {
             publicKey = androidPublicKey;

@@ -1,0 +1,134 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Game scene jobs G1-G6: choosing players, human and AI turns, captures, the end of a game, the HUD.</summary>
+public class GameTests
+{
+    static GameController Gc => GameController.instance;
+    static Player Current => Gc.allPlayers[Gc.currentPlayerID];
+    static Soldier Red(int i) => Gc.allPlayers[0].soldiers[i];
+    static Soldier Green(int i) => Gc.allPlayers[1].soldiers[i];
+    static string Tap(Soldier s) => "tap " + Host.PathOf(s.gameObject);
+    static GameObject Hud(string path) => UnityEngine.Object.FindObjectOfType<LudoStandardView>().transform.Find("pnlHud/" + path).gameObject;
+    static AudioSource[] Audio => AudioManager.instance.GetComponents<AudioSource>(); // music, effects
+
+    /// <summary>Map 1 from the menu; the die set to roll firstRoll (0: the physical die); a choice per colour, Play when fewer than four.</summary>
+    static void StartGame(int firstRoll, params string[] choices)
+    {
+        Play.NewInstall();
+        Play.Do("type InputField Ann", "click btnSinglePlayer", "wait 0.1", "click btnPlay", "wait 3");
+        if (firstRoll > 0) Die(firstRoll);
+        for (int c = 0; c < choices.Length; c++) Play.Do("tap " + Host.Colors[c] + "/PlayerChoice", "click btn" + choices[c]);
+        if (choices.Length < 4) Play.Do("click pnlPlayShow/btnPlay");
+    }
+
+    static void Die(int value)
+    {
+        Gc.dice.diceReturnState = Dice.DiceReturnState.valuePredefined;
+        Gc.dice.predinedNumber = value;
+    }
+
+    /// <summary>Taps the die for the next roll and lets it settle.</summary>
+    static void Roll(int value)
+    {
+        Die(value);
+        Play.Do("tap Dice", "wait 0.1");
+    }
+
+    /// <summary>Runs frames until done holds (at most max seconds).</summary>
+    static void Until(Func<bool> done, float max = 30)
+    {
+        for (float t = 0; t < max && !done(); t += 0.1f) Play.Do("wait 0.1");
+        Assert.True(done());
+    }
+
+    static bool RedToRoll() => Gc.currentPlayerID == 0 && Current.myState == MyState.clickToSpinDice;
+
+    /// <summary>Red moves soldier s by value to the field named target, tapping the soldier and then its spot.</summary>
+    static void Move(Soldier s, int value, string target)
+    {
+        Roll(value);
+        Play.Do(Tap(s), "tap " + target);
+        Until(() => s.unitField.name == target && s.posOnField != PosOnField.inHome && (RedToRoll() || Gc.currentPlayerID != 0));
+    }
+
+    [Fact]
+    public void ChoosingColoursShowsPlayAndFourPlayersStartAtOnce()
+    {
+        Play.NewInstall();
+        Play.Do("type InputField Ann", "click btnSinglePlayer", "wait 0.1", "click btnPlay", "wait 3", "tap Red/PlayerChoice", "wait 0.1");
+        Assert.True(Hud("pnlChoice").activeSelf);
+        Play.Do("drag pnlChoiceChild/pnlDecks/ScrollContainerDecks -320", "wait 1", "click btnHuman");
+        Assert.Equal(2, Gc.allPlayers[0].DeckId); // the second available deck
+        Assert.False(Hud("pnlPlayShow").activeSelf);
+
+        Play.Do("tap Green/PlayerChoice", "click btnAI");
+        Assert.True(Hud("pnlPlayShow").activeSelf);
+        Play.Do("tap Yellow/PlayerChoice", "click btnAI");
+        Assert.True(Hud("pnlPlayShow").activeSelf);
+        Assert.False(Gc.game.IsGameRunning);
+
+        Play.Do("tap Blue/PlayerChoice", "click btnAI", "wait 0.1");
+        Assert.True(Gc.game.IsGameRunning);
+        Assert.False(Hud("pnlPlayShow").activeSelf);
+        Assert.All(Gc.troopSlots, t => Assert.False(t.choice.gameObject.activeSelf));
+        Assert.Equal(new[] { Turn.red, Turn.green, Turn.yellow, Turn.blue }, Gc.allPlayers.Select(p => p.turnColor));
+        Assert.Equal(new[] { false, true, true, true }, Gc.allPlayers.Select(p => p.IsAI));
+        Assert.Equal(new[] { "BRB_Mounted_mage", "BRB_spearman_A", "BRB_spearman_B", "BRB_wizard" },
+            Gc.allPlayers[0].soldiers.Select(s => s.name.Replace("(Clone)", "")));
+        Assert.All(Gc.allPlayers.SelectMany(p => p.soldiers), s => Assert.Equal(PosOnField.inHome, s.posOnField));
+        Assert.Equal(MyState.clickToSpinDice, Current.myState);
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void HumanTurnRollsPicksASoldierAndWalksItToTheTappedSpot()
+    {
+        StartGame(2, "Human", "AI");
+        // A second tap on the spinning die is ignored: one try of three used.
+        Play.Do("tap Dice", "tap Dice", "wait 0.1");
+        Assert.Equal(1, Current.FirstTimeCounter);
+        Assert.Equal(MyState.clickToSpinDice, Current.myState);
+        Play.Do("tap Dice", "wait 0.1", "tap Dice", "wait 0.1");
+        Assert.Equal(1, Gc.currentPlayerID); // three misses: the AI's turn
+        Until(RedToRoll);
+
+        Roll(6);
+        Image face = Hud("btnSettings/DiceNumber").GetComponent<Image>();
+        Assert.True(face.enabled);
+        Assert.Equal("6", face.sprite.name);
+        Assert.Equal("Choose Character", Hud("imgHint/Hint").GetComponent<Text>().text);
+        Play.Do(Tap(Green(0))); // another colour's soldier is ignored
+        Assert.Equal(MyState.chooseCharacter, Current.myState);
+        Play.Do(Tap(Red(0))); // all at home: it enters at once
+        Assert.Equal(MyState.inCharacterMove, Current.myState);
+        Until(RedToRoll); // entering gives another roll
+        Assert.Equal("Field0", Red(0).unitField.name);
+        Assert.False(Audio[1].isPlaying); // the walk sound stopped on arrival
+
+        Roll(3);
+        Play.Do(Tap(Red(0)));
+        Assert.Equal(MyState.chooseDestination, Current.myState);
+        Assert.Equal("Choose Destination", Hud("imgHint/Hint").GetComponent<Text>().text);
+        Assert.Equal(new[] { "Field1", "Field2", "Field3" }, UnityEngine.Object.FindObjectsOfType<Spot>().Where(s => s.gameObject.layer == 0)
+            .Select(s => UnityEngine.Object.FindObjectsOfType<Field>().First(f => f.transform.position == s.transform.position).name).OrderBy(n => n));
+        foreach (var l in Play.Do("tap Field3", "wait 5", "show")) Console.WriteLine(l);
+        Until(() => Gc.currentPlayerID == 1); // a three ends the turn
+        Assert.Equal("Field3", Red(0).unitField.name);
+        Assert.Same(Red(0), Gc.GetField(3).Owner);
+
+        // With a soldier out, a six brings another out by tapping it and then its spot.
+        Until(RedToRoll);
+        Roll(6);
+        Play.Do(Tap(Red(1)));
+        Assert.Equal(MyState.chooseDestination, Current.myState);
+        Play.Do("tap Field0");
+        Until(RedToRoll);
+        Assert.Equal("Field0", Red(1).unitField.name);
+        Assert.Equal(PosOnField.inField, Red(1).posOnField);
+        Play.NoExceptions();
+    }
+}
