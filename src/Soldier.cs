@@ -164,6 +164,8 @@ public class Soldier : MonoBehaviour {
 
         lastPosition = this.transform.position;
         inmove = true;
+        // A move that starts while the last arrival's turn to face the field still runs walks on.
+        reached = false;
 
         agent.SetDestination(fieldsOnPath[currentPoint].transform.position);
         SetAnimation("State", AnimationState.walk);

@@ -115,7 +115,7 @@ public class GameTests
         Assert.Equal("Choose Destination", Hud("imgHint/Hint").GetComponent<Text>().text);
         Assert.Equal(new[] { "Field1", "Field2", "Field3" }, UnityEngine.Object.FindObjectsOfType<Spot>().Where(s => s.gameObject.layer == 0)
             .Select(s => UnityEngine.Object.FindObjectsOfType<Field>().First(f => f.transform.position == s.transform.position).name).OrderBy(n => n));
-        foreach (var l in Play.Do("tap Field3", "wait 5", "show")) Console.WriteLine(l);
+        Play.Do("tap Field3");
         Until(() => Gc.currentPlayerID == 1); // a three ends the turn
         Assert.Equal("Field3", Red(0).unitField.name);
         Assert.Same(Red(0), Gc.GetField(3).Owner);
