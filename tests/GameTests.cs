@@ -131,4 +131,115 @@ public class GameTests
         Assert.Equal(PosOnField.inField, Red(1).posOnField);
         Play.NoExceptions();
     }
+
+    [Fact]
+    public void LandingOnAnOpponentSendsItHomeAndItEntersAgain()
+    {
+        StartGame(6, "Human", "AI");
+        Roll(6);
+        Play.Do(Tap(Red(0)));
+        Until(RedToRoll);
+        Move(Red(0), 6, "Field6");
+        Move(Red(0), 5, "Field11");
+        Die(6); // green enters on its start field, then rolls a one onto red
+        Until(() => Green(0).unitField.name == "Field10" || Green(1).unitField.name == "Field10");
+        Die(1);
+        Until(RedToRoll);
+        Soldier green = Gc.allPlayers[1].soldiers.Single(s => s.posOnField == PosOnField.inField);
+        Assert.Equal("Field11", green.unitField.name);
+        Assert.Same(green, Gc.GetField(11).Owner);
+        Assert.Equal(PosOnField.inHome, Red(0).posOnField);
+        Assert.Equal("RedHome0", Red(0).unitField.name);
+        Assert.Equal(Red(0).unitField.transform.position, Red(0).transform.position);
+
+        Roll(6);
+        Play.Do(Tap(Red(0)));
+        Until(RedToRoll);
+        Assert.Equal("Field0", Red(0).unitField.name);
+        Assert.Equal(PosOnField.inField, Red(0).posOnField);
+        Play.NoExceptions();
+    }
+
+
+    /// <summary>Stands soldier s on the named field, as if it had walked there.</summary>
+    static void Place(Soldier s, string field)
+    {
+        Field f = UnityEngine.Object.FindObjectsOfType<Field>().Single(x => x.name == field);
+        s.unitField.Owner = null;
+        s.unitField = f;
+        f.Owner = s;
+        s.posOnField = f.fieldPlace;
+        s.transform.position = f.transform.position;
+        s.transform.rotation = f.transform.rotation;
+    }
+
+    [Fact]
+    public void FourAiPlayersPlayByThemselvesToTheLoseScreenAndItsCoinsAreSaved()
+    {
+        StartGame(0, "AI", "AI", "AI", "AI");
+        Until(() => Hud("pnlLooseScreen").activeSelf, 2000);
+        Player winner = Gc.allPlayers.Single(p => p.soldiers.All(s => s.unitField.fieldPlace == PosOnField.inDestination));
+        Assert.Same(winner, Current);
+        Assert.False(Hud("pnlVinningScreen").activeSelf);
+        Assert.Equal(50, Constants.COINS);
+        Assert.Equal(50, PlayerPrefs.GetInt("coins"));
+        Assert.Equal("50", Hud("imgCoins/txtCoins").GetComponent<Text>().text);
+        Assert.Equal("Battle_Lost__6s", Audio[0].clip.name);
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void AHumanBringingItsLastSoldierHomeWinsWithExtraCoins()
+    {
+        StartGame(0, "Human", "AI");
+        Constants.EXTRA_COINS = true;
+        for (int k = 0; k < 3; k++) Place(Red(k), "RedDest" + (k + 1));
+        Place(Red(3), "Field38");
+        Current.EnteredGame = true;
+        Roll(2);
+        Play.Do(Tap(Red(3)), "tap RedDest0");
+        Until(() => Hud("pnlVinningScreen").activeSelf);
+        Assert.Equal("RedDest0", Red(3).unitField.name);
+        Assert.False(Hud("pnlLooseScreen").activeSelf);
+        Assert.Equal(300, Constants.COINS);
+        Assert.Equal(300, PlayerPrefs.GetInt("coins"));
+        Assert.Equal("Final_Glorious_Triumph__10s", Audio[0].clip.name);
+
+        Play.Do("click pnlVinningScreen/btnBackToMain", "wait 5");
+        Assert.Equal(0, Constants.LOADED_LEVEL);
+        Assert.Contains("panel pnlMain", Play.Do("show")[0]);
+        Play.NoExceptions();
+    }
+
+    [Fact]
+    public void HudShowsTheTurnTheGeneralAndHintsAndItsSettingsLeadBackToTheMenu()
+    {
+        StartGame(0, "Human", "AI");
+        Assert.Equal(new Color(1, 0, 0, 0.6f), Hud("TurnColor/TurnColor").GetComponent<Image>().color);
+        Transform general = Hud("General").transform;
+        Assert.Equal("Barbarians! Crush them all", general.Find("Label").GetComponent<Text>().text);
+        Assert.Equal("general_barbarian", general.GetComponent<RawImage>().texture.name);
+        Assert.Equal("Click To Spin Dice", Hud("imgHint/Hint").GetComponent<Text>().text);
+        Play.Do("wait 1");
+        Assert.Equal(new Vector3(-750, 250, 0), general.localPosition); // slid in
+        Play.Do("wait 4");
+        Assert.Equal(new Vector3(-1200, 250, 0), general.localPosition); // and out again
+
+        Die(3);
+        Play.Do("tap Dice");
+        Assert.Equal("Dice Spining", Hud("imgHint/Hint").GetComponent<Text>().text);
+        Play.Do("wait 0.1");
+        Assert.Equal("Click To Spin Dice", Hud("imgHint/Hint").GetComponent<Text>().text); // a miss: roll again
+        Roll(3);
+        Roll(3); // the third miss: green's turn
+        Assert.Equal(1, Gc.currentPlayerID);
+        Assert.Equal(new Color(0, 1, 0, 0.6f), Hud("TurnColor/TurnColor").GetComponent<Image>().color);
+
+        Play.Do("click pnlHud/btnSettings");
+        Assert.Contains("panel pnlSettings", Play.Do("show")[0]);
+        Play.Do("click pnlSettings/btnBackToMain", "wait 5");
+        Assert.Equal(0, Constants.LOADED_LEVEL);
+        Assert.Contains("panel pnlMain", Play.Do("show")[0]);
+        Play.NoExceptions();
+    }
 }
