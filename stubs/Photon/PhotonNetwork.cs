@@ -259,7 +259,7 @@ public static class PhotonNetwork
             if (method == null) continue;
             int count = method.GetParameters().Length;
             if (count != 0 && count != args.Length) continue;
-            Invoke(behaviour, method, count == 0 ? null : args);
+            EngineLoop.SafeInvoke(method, behaviour, count == 0 ? null : args);
         }
     }
 
@@ -280,23 +280,6 @@ public static class PhotonNetwork
         }
         methods[key] = found;
         return found;
-    }
-
-    /// <summary>Invokes a script method; an exception in it is logged, as the engine does.</summary>
-    internal static void Invoke(MonoBehaviour target, MethodInfo method, object[] args)
-    {
-        try
-        {
-            method.Invoke(target, args);
-        }
-        catch (TargetInvocationException e)
-        {
-            Debug.LogException(e.InnerException ?? e);
-        }
-        catch (ArgumentException e)
-        {
-            Debug.LogException(e);
-        }
     }
 }
 

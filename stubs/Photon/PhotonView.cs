@@ -65,7 +65,7 @@ public class PhotonView : MonoBehaviour
             }
             object[] call = new object[args.Length];
             for (int i = 0; i < args.Length; i++) call[i] = Convert(args[i], parameters[i].ParameterType);
-            PhotonNetwork.Invoke(behaviour, info, call);
+            EngineLoop.SafeInvoke(info, behaviour, call);
         }
         if (!found)
         {

@@ -141,18 +141,7 @@ namespace UnityEngine
                 call[i] = i < args.Length ? Convert(args[i], parameters[i].ParameterType)
                     : new NetworkMessageInfo { sender = Network.player, timestamp = Time.time, networkView = target.GetComponent<NetworkView>() };
             }
-            try
-            {
-                method.Invoke(target, call);
-            }
-            catch (TargetInvocationException e)
-            {
-                Debug.LogException(e.InnerException ?? e);
-            }
-            catch (ArgumentException e)
-            {
-                Debug.LogException(e);
-            }
+            EngineLoop.SafeInvoke(method, target, call);
             return true;
         }
 
