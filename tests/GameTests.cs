@@ -242,4 +242,23 @@ public class GameTests
         Assert.Contains("panel pnlMain", Play.Do("show")[0]);
         Play.NoExceptions();
     }
+
+    [Fact]
+    public void AnAiThatMissedThreeTimesHasThreeTriesAgainAfterAnotherPlayersMove()
+    {
+        StartGame(2, "AI", "AI");
+        Until(() => Gc.currentPlayerID == 1); // red missed three times
+        Die(6); // green enters and then moves: its turn ends with a move, not with misses
+        Until(() => Green(0).posOnField == PosOnField.inField || Green(1).posOnField == PosOnField.inField);
+        Die(2);
+        Until(() => Gc.currentPlayerID == 0);
+        var counts = new System.Collections.Generic.List<int>();
+        for (int t = 0; t < 200 && Gc.currentPlayerID == 0; t++)
+        {
+            counts.Add(Gc.allPlayers[0].FirstTimeCounter);
+            Play.Do("wait 0.1");
+        }
+        Assert.Equal(new[] { 0, 1, 2 }, counts.Distinct());
+        Play.NoExceptions();
+    }
 }
