@@ -388,8 +388,8 @@ public class LudoStandardView : MonoBehaviour, View
     }
 
     /// <summary>
-    /// In the menu scene, leaving is blocked until a name is entered when the last panel was
-    /// pnlMain. pnlName must be a registered panel or the lookup throws.
+    /// In the menu scene, leaving pnlMain is blocked until a name is entered. pnlName must be a
+    /// registered panel or the lookup throws.
     /// </summary>
     public void OpenPanel(string pnlName)
     {
@@ -397,7 +397,7 @@ public class LudoStandardView : MonoBehaviour, View
 
         if (Constants.LOADED_LEVEL == 0)  // if we are in main screen main panel
         {
-            if (lastPanel == "pnlMain")
+            if (currentPanel == "pnlMain")
             {
                 if (!NameCheck()) { return; }
             }

@@ -105,9 +105,8 @@ public class Soldier : MonoBehaviour {
 
                         spotUnder.SetActive(true);
 
-                        // This call builds a new enumerator, so it does not stop the running stuck
-                        // check; that loop ends once inmove is false.
-                        StopCoroutine(ChechIfStuck());
+                        // Arrival ends the running stuck check (started by name, so stopped by name).
+                        StopCoroutine("ChechIfStuck");
 
                         deltaStoping = deltaTmpStoping;
 
@@ -172,8 +171,7 @@ public class Soldier : MonoBehaviour {
 
         AudioManager.instance.PlayEffect(audioWalk, true);
 
-        // Every MoveUnit starts another stuck-check loop; each ends once the move finishes.
-        StartCoroutine(ChechIfStuck());
+        StartCoroutine("ChechIfStuck");
     }
 
     public void MoveUnitFromEditor() {

@@ -109,16 +109,19 @@ public class GameTests
         Assert.Equal("Field0", Red(0).unitField.name);
         Assert.False(Audio[1].isPlaying); // the walk sound stopped on arrival
 
-        Roll(3);
+        Play.Do("wait 0.2"); // the second move starts within 2 s of the first
+        Roll(4);
         Play.Do(Tap(Red(0)));
         Assert.Equal(MyState.chooseDestination, Current.myState);
         Assert.Equal("Choose Destination", Hud("imgHint/Hint").GetComponent<Text>().text);
-        Assert.Equal(new[] { "Field1", "Field2", "Field3" }, UnityEngine.Object.FindObjectsOfType<Spot>().Where(s => s.gameObject.layer == 0)
+        Assert.Equal(new[] { "Field1", "Field2", "Field3", "Field4" }, UnityEngine.Object.FindObjectsOfType<Spot>().Where(s => s.gameObject.layer == 0)
             .Select(s => UnityEngine.Object.FindObjectsOfType<Field>().First(f => f.transform.position == s.transform.position).name).OrderBy(n => n));
-        Play.Do("tap Field3");
-        Until(() => Gc.currentPlayerID == 1); // a three ends the turn
-        Assert.Equal("Field3", Red(0).unitField.name);
-        Assert.Same(Red(0), Gc.GetField(3).Owner);
+        Play.Do("tap Field4");
+        Until(() => Gc.currentPlayerID == 1); // a four ends the turn
+        Assert.Equal("Field4", Red(0).unitField.name);
+        Assert.Same(Red(0), Gc.GetField(4).Owner);
+        Play.Do("wait 3"); // no stuck check of the first move sends it off its field afterwards
+        Assert.True(Vector3.Distance(Red(0).transform.position, Red(0).unitField.transform.position) < 0.1f);
 
         // With a soldier out, a six brings another out by tapping it and then its spot.
         Until(RedToRoll);

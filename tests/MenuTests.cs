@@ -36,6 +36,12 @@ public class MenuTests
         Play.Restart();
         Assert.Equal("Ann", Host.Find("InputField").GetComponent<InputField>().text);
         Assert.Equal("Ann", Constants.PLAYER_NAME);
+
+        // Back on the main panel by way of the maps' settings, a new name is checked and kept too.
+        Play.Do("click btnSinglePlayer", "wait 0.1", "click pnlMaps/btnSettings", "wait 0.1", "click pnlSettings/btnBack",
+            "click pnlMaps/btnBack", "type InputField Bob", "click btnSinglePlayer", "wait 0.1", "click btnPlay", "wait 5");
+        Assert.Equal("Bob", PlayerPrefs.GetString("playerName"));
+        Assert.Contains("pnlHud/btnSettings/Text: Bob", string.Join("\n", Play.Do("show")));
         Play.NoExceptions();
     }
 
