@@ -2,6 +2,7 @@
 // tags, field values, button wiring, prefabs and assets) and the frame loop driven by typed commands.
 // This file holds the scene and prefab builders; Host.cs the commands; Program.cs the start.
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.EventSystems;
@@ -159,6 +160,9 @@ public static partial class Host
             // Full-screen panel that turns touches on the board into game.TouchScreen.
             GameObject touch = Stretch("TouchOnScreen", canvas.transform, typeof(Image), typeof(TouchOnScreen));
             touch.GetComponent<Image>().color = new Color(0, 0, 0, 0);
+            // The joystick's corner, whose touches are left to the joystick.
+            GameObject joystick = Ui("Joystick", canvas.transform, -860, -440, 200, 200);
+            typeof(TouchOnScreen).GetField("joystickRect", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(touch.GetComponent<TouchOnScreen>(), joystick.transform);
         }
 
         // Last, with its fields set before its Awake runs.

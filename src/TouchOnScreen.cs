@@ -28,7 +28,7 @@ public class TouchOnScreen : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 
         for (int i = 0; i < Input.touchCount; i++) {
             if (RectTransformUtility.RectangleContainsScreenPoint(GetComponent<RectTransform>(), Input.GetTouch(i).position, eventData.pressEventCamera)) {
-                if (joystickRect == null || !RectTransformUtility.RectangleContainsScreenPoint(joystickRect, Input.GetTouch(i).position, eventData.pressEventCamera)) {
+                if (!RectTransformUtility.RectangleContainsScreenPoint(joystickRect, Input.GetTouch(i).position, eventData.pressEventCamera)) {
                     // Only the touch at the released pointer's position counts as a tap, so other
                     // fingers on screen are ignored.
                     if (Input.GetTouch(i).position == eventData.position) {
@@ -52,7 +52,7 @@ public class TouchOnScreen : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
             Debug.LogError("broj touch count: " + Input.touchCount);
             
             bool isTouchInRect = RectTransformUtility.RectangleContainsScreenPoint(GetComponent<RectTransform>(), Input.GetTouch(i).position, eventData.pressEventCamera);
-            bool isTouchOverJoystick = joystickRect != null && RectTransformUtility.RectangleContainsScreenPoint(joystickRect, Input.GetTouch(i).position, eventData.pressEventCamera);
+            bool isTouchOverJoystick = RectTransformUtility.RectangleContainsScreenPoint(joystickRect, Input.GetTouch(i).position, eventData.pressEventCamera);
 
             // Touches over the joystick rect are left for the joystick and never start a board
             // tap.
