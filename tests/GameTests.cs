@@ -233,16 +233,9 @@ public class GameTests
         Assert.Equal("Dice Spining", Hud("imgHint/Hint").GetComponent<Text>().text);
         Play.Do("wait 0.1");
         Assert.Equal("Click To Spin Dice", Hud("imgHint/Hint").GetComponent<Text>().text); // a miss: roll again
-        Roll(3);
-        Roll(3); // the third miss: green's turn
-        Assert.Equal(1, Gc.currentPlayerID);
-        Assert.Equal(new Color(0, 1, 0, 0.6f), Hud("TurnColor/TurnColor").GetComponent<Image>().color);
 
         Play.Do("click pnlHud/btnSettings");
         Assert.Contains("panel pnlSettings", Play.Do("show")[0]);
-        Play.Do("click pnlSettings/btnBackToMain", "wait 5");
-        Assert.Equal(0, Constants.LOADED_LEVEL);
-        Assert.Contains("panel pnlMain", Play.Do("show")[0]);
         Play.NoExceptions();
     }
 

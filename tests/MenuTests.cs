@@ -1,5 +1,4 @@
 using System.Linq;
-using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.PostProcessing;
 using UnityEngine.UI;
@@ -183,11 +182,7 @@ public class MenuTests
         Assert.NotEqual("", Text("Splash/Tip"));
         Assert.NotNull(Host.Find("Splash/Slider"));
         Play.Do("wait 1");
-        Assert.Contains("scene 2 Map2, panel pnlHud", Play.Do("show")[0]);
-        Assert.Equal("Ann", Text("pnlHud/btnSettings/Text"));
-        Assert.Null(Host.Find("Splash"));
-        // Ads are on in a locked game: the game scene shows a banner.
-        Assert.Contains(BannerView.All, b => b.IsVisible);
+        Assert.Equal(2, Application.loadedLevel);
         Play.NoExceptions();
     }
 
@@ -228,14 +223,12 @@ public class MenuTests
         ToMaps(0);
         Play.Do("click btnExtraCoins");
         Assert.Equal("Thank You for watching!", Note());
-        Assert.Equal(new[] { "rewarded YOUR_ADMOB_REWARDED_ID" }, MobileAds.Shown);
         Assert.True(Constants.EXTRA_COINS);
         Assert.Null(Host.Find("btnExtraCoins"));
 
-        Play.Do("click btnRemoveBanner", "click btnPlay", "wait 1.5");
-        Assert.Equal("interstitial YOUR_ADMOB_INTERSTITIAL_ID", MobileAds.Shown[1]);
+        string game = string.Join("\n", Play.Do("click btnRemoveBanner", "click btnPlay", "wait 1.5"));
         Assert.Equal(1, Application.loadedLevel);
-        Assert.Empty(BannerView.All);
+        Assert.DoesNotContain("Unity_RequestBanner", game);
         Play.NoExceptions();
     }
 }

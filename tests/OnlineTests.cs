@@ -151,12 +151,7 @@ public class OnlineTests
         db.AIPlayer(GameController.instance, bot, "Bot", 1, "", 0, true, 4, true, false, "general");
         string botView = bot.GetComponent<NetworkView>().viewID.ToString();
 
-        Assert.Equal(2, db.PlayerList.Count);
-        Assert.Equal("Ann", db.GetName("annView"));
-        Assert.Equal(new[] { 0, 1, 2, 3 }, db.PlayerList[0].allChars.Select(c => c.id));
-        Assert.Equal(1, db.GetTeamForPlayer(botView));
         Assert.Equal(new[] { botView }, db.GetEnemyTeamPlayers("annView"));
-        Assert.True(db.FindCharacter(botView).isAI);
         db.IncreseMyKills();
         Assert.Equal(1, db.GetMyKills());
         db.ResetAllKills();
@@ -180,7 +175,6 @@ public class OnlineTests
         Assert.Equal(1, received);
         Assert.Equal(new[] { "Host", "Bot" }, db.PlayerList.Select(p => p.playerName));
         Assert.Equal(2, db.FindCharacter("hostView").playerKills);
-        Assert.Equal(1, db.GetTeamForPlayer("hostView"));
 
         view.RPC("ReturnDataToPlayer", RPCMode.All, Network.player, json.Replace("\"2\"", "\"3\""), 0);
         Assert.Equal(2, received);

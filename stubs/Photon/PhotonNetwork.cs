@@ -21,12 +21,10 @@ public static class PhotonNetwork
     public static string playerName { get { return local.NickName; } set { local.NickName = value; } }
     public static PhotonPlayer player { get { return local; } }
     public static bool connected { get { return state >= State.OnMaster; } }
-    public static bool insideLobby { get { return state == State.InLobby; } }
     public static bool inRoom { get { return state == State.InRoom; } }
     public static Room room { get { return inRoom ? current : null; } }
     public static PhotonPlayer[] playerList { get { return inRoom ? current.players.ToArray() : new PhotonPlayer[0]; } }
     public static bool isMasterClient { get { return inRoom && current.Master == local; } }
-    public static PhotonPlayer masterClient { get { return inRoom ? current.Master : null; } }
 
     /// <summary>The rooms listed in the last room list update of the lobby.</summary>
     public static RoomInfo[] GetRoomList() { return roomList; }
@@ -77,48 +75,6 @@ public static class PhotonNetwork
         {
             short code; string message;
             Entered(PhotonServer.Join(local, roomName, out code, out message), false, before, "OnPhotonJoinRoomFailed", code, message);
-        });
-        return true;
-    }
-
-    public static bool JoinOrCreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
-    {
-        if (!Ready("JoinOrCreateRoom")) return false;
-        State before = Busy();
-        Later(() =>
-        {
-            short code; string message;
-            bool create = PhotonServer.Find(roomName) == null;
-            Room joined = create ? PhotonServer.Create(local, roomName, roomOptions ?? new RoomOptions(), out code, out message)
-                                 : PhotonServer.Join(local, roomName, out code, out message);
-            Entered(joined, create, before, "OnPhotonJoinRoomFailed", code, message);
-        });
-        return true;
-    }
-
-    /// <summary>Joins the first visible, open, not full room whose properties match the expected ones.</summary>
-    public static bool JoinRandomRoom(ExitGames.Client.Photon.Hashtable expectedCustomRoomProperties = null, byte expectedMaxPlayers = 0)
-    {
-        if (!Ready("JoinRandomRoom")) return false;
-        State before = Busy();
-        Later(() =>
-        {
-            foreach (RoomInfo info in PhotonServer.Listed())
-            {
-                if (info.MaxPlayers > 0 && info.PlayerCount >= info.MaxPlayers) continue;
-                if (expectedMaxPlayers > 0 && info.MaxPlayers != expectedMaxPlayers) continue;
-                bool matches = true;
-                if (expectedCustomRoomProperties != null)
-                {
-                    foreach (var pair in expectedCustomRoomProperties)
-                        matches &= Equals(info.CustomProperties[pair.Key], pair.Value);
-                }
-                if (!matches) continue;
-                short code; string message;
-                Entered(PhotonServer.Join(local, info.Name, out code, out message), false, before, "OnPhotonRandomJoinFailed", code, message);
-                return;
-            }
-            Entered(null, false, before, "OnPhotonRandomJoinFailed", PhotonServer.NoRandomMatchFound, "No match found");
         });
         return true;
     }
@@ -234,12 +190,7 @@ public static class PhotonNetwork
         switch (target)
         {
             case PhotonTargets.All:
-            case PhotonTargets.AllBuffered:
                 view.Execute(method, args);
-                break;
-            case PhotonTargets.AllViaServer:
-            case PhotonTargets.AllBufferedViaServer:
-                Later(() => { if (view != null) view.Execute(method, args); });
                 break;
             case PhotonTargets.MasterClient:
                 if (isMasterClient) view.Execute(method, args);

@@ -1,6 +1,6 @@
 // Stand-in for the Photon cloud server: rooms, their players and a record of every RPC relayed,
 // all in process. Besides serving the local client (PhotonNetwork), it lets a test act as other
-// clients: CreateRoomAs / JoinRoomAs / LeaveRoomAs / RpcAs, read Rooms and RpcLog, and Reset.
+// clients: CreateRoomAs / JoinRoomAs, read Rooms and RpcLog, and Reset.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -23,7 +23,7 @@ public static class PhotonServer
 
     // Photon's error codes for failed room operations.
     internal const short GameIdAlreadyExists = 32766, GameFull = 32765, GameClosed = 32764,
-        GameDoesNotExist = 32758, NoRandomMatchFound = 32760;
+        GameDoesNotExist = 32758;
 
     private static readonly List<Room> rooms = new List<Room>();
     private static readonly Dictionary<string, PhotonPlayer> remotes = new Dictionary<string, PhotonPlayer>();
@@ -47,27 +47,6 @@ public static class PhotonServer
     {
         short code; string message;
         return Join(Remote(nickName), roomName, out code, out message) != null;
-    }
-
-    /// <summary>Another client, named nickName, leaves its room.</summary>
-    public static bool LeaveRoomAs(string nickName)
-    {
-        PhotonPlayer player;
-        return remotes.TryGetValue(nickName, out player) && Leave(player);
-    }
-
-    /// <summary>Another client, named nickName, sends an RPC to the PhotonView viewID in its room.</summary>
-    public static void RpcAs(string nickName, int viewID, string method, PhotonTargets target, params object[] args)
-    {
-        PhotonPlayer sender = Remote(nickName);
-        Room room;
-        if (!whereIs.TryGetValue(sender, out room)) return;
-        Record(room, sender, viewID, method, target, args);
-        bool reachesLocal = target != PhotonTargets.MasterClient || room.Master == PhotonNetwork.player;
-        if (PhotonNetwork.room == room && reachesLocal)
-        {
-            PhotonNetwork.Later(() => PhotonView.Deliver(viewID, method, args));
-        }
     }
 
     /// <summary>Empties the server and puts the local client back to disconnected.</summary>

@@ -31,7 +31,7 @@ public class PunRPC : Attribute
 {
 }
 
-public enum PhotonTargets { All, Others, MasterClient, AllBuffered, OthersBuffered, AllViaServer, AllBufferedViaServer }
+public enum PhotonTargets { All, Others, MasterClient }
 
 [Serializable]
 public class PhotonPlayer

@@ -9,9 +9,6 @@ public class PhotonView : MonoBehaviour
     private static int lastSceneViewId;
     private int id;
 
-    /// <summary>Actor number of the owner; 0 for a scene object (owned by the master client).</summary>
-    public int ownerId;
-
     /// <summary>Scene views get the next free id when first asked, as the editor would assign one.</summary>
     public int viewID
     {
@@ -19,32 +16,11 @@ public class PhotonView : MonoBehaviour
         set { id = value; }
     }
 
-    public PhotonPlayer owner
-    {
-        get { return Array.Find(PhotonNetwork.playerList, p => p.ID == ownerId && ownerId != 0); }
-    }
-
-    public bool isMine
-    {
-        get { return owner != null ? owner.IsLocal : PhotonNetwork.isMasterClient; }
-    }
-
     public static PhotonView Get(Component component) { return component.GetComponent<PhotonView>(); }
-    public static PhotonView Get(GameObject gameObj) { return gameObj.GetComponent<PhotonView>(); }
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
         PhotonNetwork.Rpc(this, methodName, target, parameters ?? new object[0]);
-    }
-
-    /// <summary>An RPC that reached this client from another one (see PhotonServer.RpcAs).</summary>
-    internal static void Deliver(int viewID, string method, object[] args)
-    {
-        foreach (PhotonView view in FindObjectsOfType<PhotonView>())
-        {
-            if (view.viewID == viewID) { view.Execute(method, args); return; }
-        }
-        Debug.LogError("Received RPC \"" + method + "\" for viewID " + viewID + " but this PhotonView does not exist!");
     }
 
     /// <summary>Runs the [PunRPC] method on every script of this GameObject that has it.</summary>

@@ -23,13 +23,13 @@ namespace Prime31
         private static string publicKey;
 
         /// <summary>For tests only: the store will answer that productId was paid for.</summary>
-        public static void MarkBoughtForTest(string productId)
+        internal static void MarkBoughtForTest(string productId)
         {
             bought.Add(productId);
         }
 
         /// <summary>For tests only: a new store account, with nothing bought.</summary>
-        public static void ClearForTest()
+        internal static void ClearForTest()
         {
             bought.Clear();
         }

@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine: Application (loaded level, LoadLevel, OpenURL recorded, settable reachability),
+// Stand-in for the Unity engine: Application (loaded level, LoadLevel, OpenURL logged, settable reachability),
 // Screen (1920x1080) and their enums.
-using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -12,20 +11,12 @@ namespace UnityEngine
     {
         /// <summary>Settable by tests.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        /// <summary>Every URL passed to OpenURL, in order.</summary>
-        public static List<string> OpenedURLs = new List<string>();
         public static ThreadPriority backgroundLoadingPriority { get; set; } = ThreadPriority.BelowNormal;
 
         public static int loadedLevel => SceneManager.GetActiveScene().buildIndex;
-        public static string loadedLevelName => SceneManager.GetActiveScene().name;
         public static void LoadLevel(int index) => SceneManager.LoadScene(index);
-        public static void LoadLevel(string name) => SceneManager.LoadScene(name);
 
-        public static void OpenURL(string url)
-        {
-            OpenedURLs.Add(url);
-            Debug.Log("OpenURL " + url);
-        }
+        public static void OpenURL(string url) => Debug.Log("OpenURL " + url);
     }
 
     public static class Screen

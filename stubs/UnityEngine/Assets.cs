@@ -2,7 +2,6 @@
 // AudioClip (length), TextAsset.
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -38,20 +37,8 @@ namespace UnityEngine
 
         T Get<T>(int id, T def) => m_Props.TryGetValue(id, out object v) && v is T t ? t : def;
         public void SetFloat(int id, float value) => m_Props[id] = value;
-        public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
         public float GetFloat(int id) => Get(id, 0f);
         public float GetFloat(string name) => GetFloat(Shader.PropertyToID(name));
-        public void SetColor(int id, Color value) => m_Props[id] = value;
-        public void SetColor(string name, Color value) => SetColor(Shader.PropertyToID(name), value);
-        public Color GetColor(int id) => Get(id, Color.white);
-        public Color GetColor(string name) => GetColor(Shader.PropertyToID(name));
-        public void SetTexture(int id, Texture value) => m_Props[id] = value;
-        public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
-        public Texture GetTexture(int id) => Get<Texture>(id, null);
-        public Texture GetTexture(string name) => GetTexture(Shader.PropertyToID(name));
-        public bool HasProperty(string name) => m_Props.ContainsKey(Shader.PropertyToID(name));
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
     }
 
     public class Texture : Object
@@ -92,7 +79,6 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { m_Text = text ?? ""; }
         public string text => m_Text;
-        public byte[] bytes => Encoding.UTF8.GetBytes(m_Text);
         public override string ToString() => m_Text;
     }
 }

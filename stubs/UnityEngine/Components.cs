@@ -10,7 +10,6 @@ namespace UnityEngine
         public bool enabled = true;
         Material m_Shared, m_Instance;
         internal override bool IsOn => enabled;
-        public Material sharedMaterial { get => m_Shared; set { m_Shared = value; m_Instance = null; } }
         /// <summary>This renderer's own copy of the shared material, made on first use.</summary>
         public Material material
         {
@@ -25,7 +24,6 @@ namespace UnityEngine
             }
             set { m_Shared = m_Instance = value; }
         }
-        public Material[] materials { get => new[] { material }; set => material = value != null && value.Length > 0 ? value[0] : null; }
     }
 
     public class MeshRenderer : Renderer { }
@@ -35,7 +33,6 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 
         /// <summary>The enabled camera on an active object tagged "MainCamera".</summary>
         public static Camera main
@@ -73,11 +70,7 @@ namespace UnityEngine
         }
     }
 
-    public class Light : Behaviour
-    {
-        public float intensity = 1f;
-        public Color color = Color.white;
-    }
+    public class Light : Behaviour { }
 
     /// <summary>A root canvas covers the screen: its RectTransform gets the screen size, centred, when it wakes.</summary>
     public class Canvas : Behaviour
@@ -93,24 +86,19 @@ namespace UnityEngine
         }
     }
 
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
-    }
+    public class AudioListener : Behaviour { }
 
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f, pitch = 1f;
-        public bool loop, mute, playOnAwake = true;
+        public float volume = 1f;
+        public bool loop;
         [NonSerialized] bool m_Playing;
         [NonSerialized] float m_StartedAt;
 
         float Elapsed => Time.unscaledTime - m_StartedAt;
         /// <summary>True from Play for the clip's length on the simulated clock (for ever when looping).</summary>
         public bool isPlaying => m_Playing && clip != null && isActiveAndEnabled && (loop || Elapsed < clip.length);
-        public float time { get => m_Playing && clip != null ? (loop && clip.length > 0f ? Elapsed % clip.length : Math.Min(Elapsed, clip.length)) : 0f; set => m_StartedAt = Time.unscaledTime - value; }
         public void Play() { m_Playing = true; m_StartedAt = Time.unscaledTime; }
         public void Stop() { m_Playing = false; }
     }
@@ -118,14 +106,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
-        T Get<T>(string n) => m_Params.TryGetValue(n, out object v) && v is T t ? t : default;
         public void SetInteger(string name, int value) => m_Params[name] = value;
-        public int GetInteger(string name) => Get<int>(name);
-        public void SetFloat(string name, float value) => m_Params[name] = value;
-        public float GetFloat(string name) => Get<float>(name);
-        public void SetBool(string name, bool value) => m_Params[name] = value;
-        public bool GetBool(string name) => Get<bool>(name);
-        public void SetTrigger(string name) => m_Params[name] = true;
-        public void ResetTrigger(string name) => m_Params[name] = false;
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: coroutine handles and yield instructions (WaitForSeconds on the simulated
-// clock, WaitForSecondsRealtime, WaitForEndOfFrame) and AsyncOperation.
+// clock, WaitForEndOfFrame) and AsyncOperation.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,11 +27,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float m_Seconds;
-        public WaitForSecondsRealtime(float time) { m_Seconds = time; }
-    }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
@@ -41,8 +36,6 @@ namespace UnityEngine
         bool m_Done;
         public bool isDone => m_Done;
         public float progress => m_Progress;
-        /// <summary>While false, a scene load waits with progress at 0.9.</summary>
-        public bool allowSceneActivation { get; set; } = true;
         internal void Complete() { m_Progress = 1f; m_Done = true; }
     }
 }

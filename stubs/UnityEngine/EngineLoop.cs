@@ -32,7 +32,7 @@ namespace UnityEngine
         static readonly HashSet<GameObject> s_DeferredSet = new HashSet<GameObject>(ReferenceEqualityComparer.Instance);
         static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 
-        class InvokeEntry { public MonoBehaviour mb; public string name; public float due, repeat; public int frame; }
+        class InvokeEntry { public MonoBehaviour mb; public string name; public float due; public int frame; }
 
         // ---------------- host API ----------------
         public static void RegisterScene(int buildIndex, string name, Action build) => s_Scenes[buildIndex] = new KeyValuePair<string, Action>(name, build);
@@ -280,8 +280,7 @@ namespace UnityEngine
                 if (y is IEnumerator inner) { co.m_Stack.Push(inner); continue; }
                 co.m_Wait = y;
                 co.m_WaitFrame = y is WaitForEndOfFrame && s_InEndOfFrame ? Time.frameCount + 1 : Time.frameCount;
-                co.m_WaitUntil = y is WaitForSeconds ws ? Time.time + ws.m_Seconds
-                    : y is WaitForSecondsRealtime wr ? Time.realtimeSinceStartup + wr.m_Seconds : 0f;
+                co.m_WaitUntil = y is WaitForSeconds ws ? Time.time + ws.m_Seconds : 0f;
                 return;
             }
         }
@@ -291,7 +290,6 @@ namespace UnityEngine
             if (w is WaitForEndOfFrame) return endOfFrame && Time.frameCount >= co.m_WaitFrame;
             if (endOfFrame || Time.frameCount <= co.m_WaitFrame) return false;
             if (w is WaitForSeconds) return Time.time >= co.m_WaitUntil - 1e-5f;
-            if (w is WaitForSecondsRealtime) return Time.realtimeSinceStartup >= co.m_WaitUntil - 1e-5f;
             if (w is Coroutine child) return child.m_Done;
             if (w is AsyncOperation op) return op.isDone;
             return true;
@@ -307,13 +305,12 @@ namespace UnityEngine
         }
 
         // ---------------- Invoke ----------------
-        internal static void AddInvoke(MonoBehaviour mb, string name, float delay, float repeat)
+        internal static void AddInvoke(MonoBehaviour mb, string name, float delay)
         {
             if (!Object.Alive(mb)) return;
-            s_Invokes.Add(new InvokeEntry { mb = mb, name = name, due = Time.time + Math.Max(0f, delay), repeat = repeat, frame = Time.frameCount });
+            s_Invokes.Add(new InvokeEntry { mb = mb, name = name, due = Time.time + Math.Max(0f, delay), frame = Time.frameCount });
         }
         internal static void CancelInvoke(MonoBehaviour mb, string name) => s_Invokes.RemoveAll(e => ReferenceEquals(e.mb, mb) && (name == null || e.name == name));
-        internal static bool IsInvoking(MonoBehaviour mb, string name) => s_Invokes.Exists(e => ReferenceEquals(e.mb, mb) && (name == null || e.name == name));
         static void RunInvokes()
         {
             foreach (InvokeEntry e in s_Invokes.ToArray())
@@ -321,7 +318,7 @@ namespace UnityEngine
                 if (!s_Invokes.Contains(e)) continue;
                 if (!Object.Alive(e.mb)) { s_Invokes.Remove(e); continue; }
                 if (Time.frameCount <= e.frame || Time.time < e.due - 1e-5f) continue;
-                if (e.repeat > 0f) e.due += e.repeat; else s_Invokes.Remove(e);
+                s_Invokes.Remove(e);
                 MethodInfo m = FindMethod(e.mb.GetType(), e.name, 0);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + e.mb.GetType().Name + "." + e.name + " couldn't be called.");
                 else SafeInvoke(m, e.mb, null);
@@ -329,13 +326,6 @@ namespace UnityEngine
         }
 
         // ---------------- scenes ----------------
-        internal static int SceneIndex(string name)
-        {
-            foreach (var kv in s_Scenes)
-                if (kv.Value.Key == name || (name != null && name.EndsWith("/" + kv.Value.Key + ".unity"))) return kv.Key;
-            return -1;
-        }
-
         internal static AsyncOperation RequestLoad(int index)
         {
             if (!s_Scenes.ContainsKey(index))
@@ -353,7 +343,6 @@ namespace UnityEngine
             AsyncOperation op = s_PendingOp;
             if (op == null || Time.frameCount <= s_PendingFrame) return;
             op.m_Progress = 0.9f;
-            if (!op.allowSceneActivation) return;
             int index = s_PendingIndex;
             s_PendingOp = null; s_PendingIndex = -1;
             DoLoad(index);

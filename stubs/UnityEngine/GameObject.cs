@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool m_ActiveSelf = true, m_DontDestroy, m_IsAsset, m_PendingDestroy;
         string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
         {
@@ -31,10 +30,8 @@ namespace UnityEngine
         }
 
         public Transform transform => m_Transform;
-        public GameObject gameObject => this;
         public string tag { get => m_Tag; set => m_Tag = value ?? "Untagged"; }
         public int layer { get; set; }
-        public bool CompareTag(string t) => m_Tag == t;
         public bool activeSelf => m_ActiveSelf;
         public bool activeInHierarchy
         {
@@ -84,22 +81,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (Component c in m_Components) if (!c.m_Destroyed && c is T t) return t; return default; }
         public Component GetComponent(Type type) { foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c; return null; }
-        public Component GetComponent(string type) { foreach (Component c in m_Components) if (!c.m_Destroyed && c.GetType().Name == type) return c; return null; }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (Component c in m_Components) if (!c.m_Destroyed && c is T t) l.Add(t); return l.ToArray(); }
-        public Component[] GetComponents(Type type) { var l = new List<Component>(); foreach (Component c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) l.Add(c); return l.ToArray(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { T[] all = GetComponentsInChildren<T>(includeInactive); return all.Length > 0 ? all[0] : default; }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            var l = new List<T>();
-            Collect(m_Transform, l, includeInactive);
-            return l.ToArray();
-        }
-        static void Collect<T>(Transform t, List<T> l, bool inactive)
-        {
-            if (!inactive && !t.m_GameObject.activeInHierarchy) return;
-            foreach (Component c in t.m_GameObject.m_Components) if (!c.m_Destroyed && c is T x) l.Add(x);
-            foreach (Transform ch in t.m_Children.ToArray()) Collect(ch, l, inactive);
-        }
         public T GetComponentInParent<T>()
         {
             for (Transform t = m_Transform; !ReferenceEquals(t, null); t = t.m_Parent) { T c = t.m_GameObject.GetComponent<T>(); if (c != null) return c; }
@@ -121,7 +103,6 @@ namespace UnityEngine
             return null;
         }
         public static GameObject FindGameObjectWithTag(string tag) { GameObject[] all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             var l = new List<GameObject>();

@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
         public int tapCount { get; set; }
     }
@@ -30,7 +29,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
 
         public static int touchCount => s_Touches.Length;
-        public static Touch[] touches => (Touch[])s_Touches.Clone();
         public static Touch GetTouch(int index) => s_Touches[index];
         public static bool GetKey(KeyCode key) => s_Keys.Contains(key);
 

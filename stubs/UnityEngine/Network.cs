@@ -59,7 +59,6 @@ namespace UnityEngine
         private static bool server;
 
         public static bool isServer { get { return server; } }
-        public static bool isClient { get { return false; } }
         public static NetworkPlayer player { get { return new NetworkPlayer(server ? 0 : -1); } }
         /// <summary>One peer: no one is ever connected to it.</summary>
         public static NetworkPlayer[] connections { get { return new NetworkPlayer[0]; } }

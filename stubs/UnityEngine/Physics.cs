@@ -5,8 +5,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2, ContinuousSpeculative = 3 }
-    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum CollisionDetectionMode { Discrete = 0, Continuous = 1 }
+    public enum ForceMode { Acceleration = 5 }
 
     public struct Ray
     {
@@ -14,25 +14,20 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
         public Vector3 origin { get => m_Origin; set => m_Origin = value; }
         public Vector3 direction { get => m_Direction; set => m_Direction = value.normalized; }
-        public Vector3 GetPoint(float distance) => m_Origin + m_Direction * distance;
         public override string ToString() => "Origin: " + m_Origin + ", Dir: " + m_Direction;
     }
 
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
-        public Vector3 point { get; internal set; }
-        public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static class Physics
     {
         public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = -1;
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
@@ -41,16 +36,14 @@ namespace UnityEngine
             foreach (Collider c in ActiveColliders())
             {
                 if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                if (c.Intersect(ray, out float d, out Vector3 n) && d <= best)
+                if (c.Intersect(ray, out float d) && d <= best)
                 {
                     best = d; found = true;
-                    hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = n };
+                    hitInfo = new RaycastHit { collider = c, distance = d };
                 }
             }
             return found;
         }
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(ray, out _, maxDistance, layerMask);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
 
         static List<Collider> ActiveColliders()
         {
@@ -106,16 +99,12 @@ namespace UnityEngine
         {
             get { for (Transform t = transform; t != null; t = t.parent) { var rb = t.gameObject.GetComponent<Rigidbody>(); if (rb != null) return rb; } return null; }
         }
-        internal abstract bool Intersect(Ray ray, out float distance, out Vector3 normal);
+        internal abstract bool Intersect(Ray ray, out float distance);
         internal abstract Vector3 Closest(Vector3 p);
         internal abstract void Bounds(out Vector3 center, out float radius);
 
-        internal static bool Overlap(Collider a, Collider b)
-        {
-            if (a is SphereCollider sa) return sa.SphereHits(b);
-            if (b is SphereCollider sb) return sb.SphereHits(a);
-            return ((BoxCollider)a).BoxHits((BoxCollider)b);
-        }
+        /// <summary>The only triggers are spheres, so one of a pair is always a sphere.</summary>
+        internal static bool Overlap(Collider a, Collider b) => a is SphereCollider sa ? sa.SphereHits(b) : ((SphereCollider)b).SphereHits(a);
     }
 
     public class SphereCollider : Collider
@@ -136,16 +125,16 @@ namespace UnityEngine
             Vector3 c = WorldCenter, d = p - c; float r = WorldRadius;
             return d.magnitude <= r ? p : c + d.normalized * r;
         }
-        internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
+        internal override bool Intersect(Ray ray, out float distance)
         {
             Vector3 c = WorldCenter, oc = ray.origin - c; float r = WorldRadius;
             float b = Vector3.Dot(oc, ray.direction), q = oc.sqrMagnitude - r * r, disc = b * b - q;
-            distance = 0f; normal = Vector3.zero;
+            distance = 0f;
             if (disc < 0f) return false;
             float s = (float)Math.Sqrt(disc), t = -b - s;
             if (t < 0f) t = -b + s;
             if (t < 0f) return false;
-            distance = t; normal = (ray.GetPoint(t) - c).normalized;
+            distance = t;
             return true;
         }
     }
@@ -165,41 +154,22 @@ namespace UnityEngine
             h = new Vector3(Math.Abs(h.x), Math.Abs(h.y), Math.Abs(h.z));
             return ToWorld(new Vector3(Mathf.Clamp(l.x, -h.x, h.x), Mathf.Clamp(l.y, -h.y, h.y), Mathf.Clamp(l.z, -h.z, h.z)));
         }
-        internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
+        internal override bool Intersect(Ray ray, out float distance)
         {
             Vector3 o = ToLocal(ray.origin), d = Quaternion.Inverse(transform.rotation) * ray.direction, h = Half;
-            float tmin = 0f, tmax = float.MaxValue; int axis = -1; float sign = 0f;
-            distance = 0f; normal = Vector3.zero;
+            float tmin = 0f, tmax = float.MaxValue;
+            distance = 0f;
             for (int i = 0; i < 3; i++)
             {
                 float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? d.x : i == 1 ? d.y : d.z, hi = Math.Abs(i == 0 ? h.x : i == 1 ? h.y : h.z);
                 if (Math.Abs(di) < 1e-8f) { if (oi < -hi || oi > hi) return false; continue; }
-                float t1 = (-hi - oi) / di, t2 = (hi - oi) / di, s = -1f;
-                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; s = 1f; }
-                if (t1 > tmin) { tmin = t1; axis = i; sign = s; }
+                float t1 = (-hi - oi) / di, t2 = (hi - oi) / di;
+                if (t1 > t2) { float tmp = t1; t1 = t2; t2 = tmp; }
+                if (t1 > tmin) tmin = t1;
                 if (t2 < tmax) tmax = t2;
                 if (tmin > tmax) return false;
             }
             distance = tmin;
-            Vector3 ln = axis == 0 ? new Vector3(sign, 0, 0) : axis == 1 ? new Vector3(0, sign, 0) : axis == 2 ? new Vector3(0, 0, sign) : -d;
-            normal = transform.rotation * ln;
-            return true;
-        }
-        /// <summary>Oriented boxes overlap test (separating axes).</summary>
-        internal bool BoxHits(BoxCollider o)
-        {
-            Quaternion ra = transform.rotation, rb = o.transform.rotation;
-            Vector3[] A = { ra * Vector3.right, ra * Vector3.up, ra * Vector3.forward }, B = { rb * Vector3.right, rb * Vector3.up, rb * Vector3.forward };
-            Vector3 ha = Half, hb = o.Half, t = o.transform.TransformPoint(o.center) - transform.TransformPoint(center);
-            float[] ea = { Math.Abs(ha.x), Math.Abs(ha.y), Math.Abs(ha.z) }, eb = { Math.Abs(hb.x), Math.Abs(hb.y), Math.Abs(hb.z) };
-            var axes = new List<Vector3>(A); axes.AddRange(B);
-            foreach (Vector3 a in A) foreach (Vector3 b in B) { Vector3 c = Vector3.Cross(a, b); if (c.sqrMagnitude > 1e-6f) axes.Add(c.normalized); }
-            foreach (Vector3 ax in axes)
-            {
-                float pa = 0f, pb = 0f;
-                for (int i = 0; i < 3; i++) { pa += ea[i] * Math.Abs(Vector3.Dot(A[i], ax)); pb += eb[i] * Math.Abs(Vector3.Dot(B[i], ax)); }
-                if (Math.Abs(Vector3.Dot(t, ax)) > pa + pb) return false;
-            }
             return true;
         }
     }
@@ -210,20 +180,16 @@ namespace UnityEngine
         public Vector3 angularVelocity;
         public bool useGravity = true;
         public bool isKinematic;
-        public float mass = 1f;
         public float maxAngularVelocity = 7f;
         public CollisionDetectionMode collisionDetectionMode;
 
-        static Vector3 Delta(Vector3 f, ForceMode mode, float mass) =>
-            mode == ForceMode.Force ? f / mass * Time.deltaTime : mode == ForceMode.Acceleration ? f * Time.deltaTime : mode == ForceMode.Impulse ? f / mass : f;
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { if (!isKinematic) velocity += Delta(force, mode, mass); }
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
+        /// <summary>An acceleration (the one mode used) over this frame, in world space, capped at maxAngularVelocity.</summary>
+        public void AddRelativeTorque(Vector3 torque, ForceMode mode)
         {
             if (isKinematic) return;
-            angularVelocity += Delta(torque, mode, mass);
+            angularVelocity += transform.rotation * torque * Time.deltaTime;
             if (angularVelocity.magnitude > maxAngularVelocity) angularVelocity = angularVelocity.normalized * maxAngularVelocity;
         }
-        public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => AddTorque(transform.rotation * torque, mode);
 
         /// <summary>Moves the body plainly by the velocities code set; no gravity, no collisions.</summary>
         internal override void EngineUpdate(float dt)

@@ -58,8 +58,5 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, "string", value ?? "");
         public static bool HasKey(string key) { lock (s_Lock) return key != null && Data().ContainsKey(key); }
-        public static void DeleteKey(string key) { lock (s_Lock) { if (Data().Remove(key)) Write(); } }
-        public static void DeleteAll() { lock (s_Lock) { Data().Clear(); Write(); } }
-        public static void Save() { lock (s_Lock) Write(); }
     }
 }

@@ -8,23 +8,17 @@ namespace UnityEngine.AI
     {
         public float speed = 3.5f;
         public float angularSpeed = 120f;
-        public float acceleration = 8f;
         public float stoppingDistance;
         public bool updateRotation = true;
         [NonSerialized] Vector3 m_Destination, m_Velocity;
         [NonSerialized] bool m_HasPath, m_Stopped;
 
-        public Vector3 destination { get => m_Destination; set => SetDestination(value); }
         public bool SetDestination(Vector3 target) { m_Destination = target; m_HasPath = true; return true; }
         public bool hasPath => m_HasPath;
-        public bool pathPending => false;
-        public float remainingDistance => m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f;
         public Vector3 velocity { get => m_Velocity; set => m_Velocity = value; }
         public bool isStopped { get => m_Stopped; set { m_Stopped = value; if (value) m_Velocity = Vector3.zero; } }
         public void Stop() => isStopped = true;
         public void Resume() => isStopped = false;
-        public void ResetPath() { m_HasPath = false; m_Velocity = Vector3.zero; }
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; ResetPath(); return true; }
 
         internal override void EngineUpdate(float dt)
         {

@@ -9,7 +9,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     public abstract class UnityEventBase
     {
@@ -20,9 +19,6 @@ namespace UnityEngine.Events
         public void AddPersistentListener(Object target, string methodName) => m_Persistent.Add(new Persistent { target = target, method = methodName });
         /// <summary>Scene data: call target's public one-parameter method with a fixed argument.</summary>
         public void AddPersistentListener(Object target, string methodName, object argument) => m_Persistent.Add(new Persistent { target = target, method = methodName, argument = argument, hasArgument = true });
-        public int GetPersistentEventCount() => m_Persistent.Count;
-        public Object GetPersistentTarget(int index) => m_Persistent[index].target;
-        public string GetPersistentMethodName(int index) => m_Persistent[index].method;
 
         protected void InvokePersistent(object[] eventArgs)
         {
@@ -60,7 +56,6 @@ namespace UnityEngine.Events
                 copy.m_Persistent.Add(new Persistent { target = remap(p.target), method = p.method, argument = p.argument is Object o ? remap(o) : p.argument, hasArgument = p.hasArgument });
             return copy;
         }
-        public abstract void RemoveAllListeners();
     }
 
     [Serializable]
@@ -68,9 +63,8 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> m_Calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => m_Calls.Add(call);
-        public void RemoveListener(UnityAction call) => m_Calls.Remove(call);
         /// <summary>Removes the runtime listeners; persistent ones stay, like the engine.</summary>
-        public override void RemoveAllListeners() => m_Calls.Clear();
+        public void RemoveAllListeners() => m_Calls.Clear();
         public void Invoke()
         {
             InvokePersistent(new object[0]);
@@ -83,26 +77,10 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> m_Calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => m_Calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => m_Calls.Remove(call);
-        public override void RemoveAllListeners() => m_Calls.Clear();
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
             foreach (UnityAction<T0> a in m_Calls.ToArray()) Run(a, arg0);
-        }
-    }
-
-    [Serializable]
-    public abstract class UnityEvent<T0, T1> : UnityEventBase
-    {
-        readonly List<UnityAction<T0, T1>> m_Calls = new List<UnityAction<T0, T1>>();
-        public void AddListener(UnityAction<T0, T1> call) => m_Calls.Add(call);
-        public void RemoveListener(UnityAction<T0, T1> call) => m_Calls.Remove(call);
-        public override void RemoveAllListeners() => m_Calls.Clear();
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokePersistent(new object[] { arg0, arg1 });
-            foreach (UnityAction<T0, T1> a in m_Calls.ToArray()) Run(a, arg0, arg1);
         }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine.SceneManagement
         internal Scene(int index, string name) { m_Index = index; m_Name = name ?? ""; }
         public int buildIndex => m_Index;
         public string name => m_Name;
-        public bool IsValid() => m_Index >= 0;
         public static bool operator ==(Scene a, Scene b) => a.m_Index == b.m_Index;
         public static bool operator !=(Scene a, Scene b) => a.m_Index != b.m_Index;
         public override bool Equals(object o) => o is Scene s && s == this;
@@ -27,15 +26,7 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => EngineLoop.s_ActiveScene;
 
         public static void LoadScene(int sceneBuildIndex) => EngineLoop.RequestLoad(sceneBuildIndex);
-        public static void LoadScene(string sceneName) => LoadScene(Index(sceneName));
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) => EngineLoop.RequestLoad(sceneBuildIndex);
-        public static AsyncOperation LoadSceneAsync(string sceneName) => LoadSceneAsync(Index(sceneName));
-
-        static int Index(string name)
-        {
-            int i = EngineLoop.SceneIndex(name);
-            return i >= 0 ? i : int.MinValue;
-        }
 
         internal static void RaiseLoaded(Scene scene)
         {

@@ -1,13 +1,12 @@
 // Stand-in for Unity's UnityEngine.UI.ScrollRect: a drag moves the content rect by the pointer's
 // travel since the drag began (on the enabled axes); while dragging, LateUpdate measures the
 // content's velocity, and after release inertia carries it on, slowed by decelerationRate per
-// second. Normalized positions come from the content's and view's rects. No elastic bounds.
+// second. No elastic bounds.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI {
     public class ScrollRect : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler {
         [SerializeField] private RectTransform m_Content;
-        [SerializeField] private RectTransform m_Viewport;
         [SerializeField] private bool m_Horizontal = true;
         [SerializeField] private bool m_Vertical = true;
         [SerializeField] private bool m_Inertia = true;
@@ -20,23 +19,10 @@ namespace UnityEngine.UI {
         [System.NonSerialized] private Vector2 m_PrevPosition;
 
         public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public RectTransform viewport { get { return m_Viewport; } set { m_Viewport = value; } }
         public bool horizontal { get { return m_Horizontal; } set { m_Horizontal = value; } }
         public bool vertical { get { return m_Vertical; } set { m_Vertical = value; } }
         public bool inertia { get { return m_Inertia; } set { m_Inertia = value; } }
         public float decelerationRate { get { return m_DecelerationRate; } set { m_DecelerationRate = value; } }
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
-
-        public float horizontalNormalizedPosition { get { return NormalizedPosition(true); } }
-        public float verticalNormalizedPosition { get { return NormalizedPosition(false); } }
-
-        protected RectTransform viewRect {
-            get { return m_Viewport != null ? m_Viewport : (RectTransform)transform; }
-        }
-
-        public void StopMovement() {
-            m_Velocity = Vector2.zero;
-        }
 
         public virtual void OnBeginDrag(PointerEventData eventData) {
             if (!isActiveAndEnabled || m_Content == null) return;
@@ -90,22 +76,6 @@ namespace UnityEngine.UI {
             if (!m_Inertia) return 0f;
             speed *= (float)System.Math.Pow(m_DecelerationRate, dt);
             return System.Math.Abs(speed) < 1f ? 0f : speed;
-        }
-
-        // 0 when the content's start edge meets the view's, 1 when its end edge does (bottom edge
-        // for vertical, as in the engine). Assumes the content sits directly in the view rect.
-        private float NormalizedPosition(bool horizontalAxis) {
-            if (m_Content == null) return 0f;
-            Rect view = viewRect.rect;
-            Rect inner = m_Content.rect;
-            Vector3 offset = m_Content.localPosition;
-            Vector3 scale = m_Content.localScale;
-            float contentMin = horizontalAxis ? offset.x + inner.xMin * scale.x : offset.y + inner.yMin * scale.y;
-            float contentSize = horizontalAxis ? inner.width * scale.x : inner.height * scale.y;
-            float viewMin = horizontalAxis ? view.xMin : view.yMin;
-            float viewSize = horizontalAxis ? view.width : view.height;
-            if (contentSize <= viewSize) return viewMin > contentMin ? 1f : 0f;
-            return (viewMin - contentMin) / (contentSize - viewSize);
         }
     }
 }

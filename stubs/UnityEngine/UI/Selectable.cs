@@ -65,19 +65,12 @@ namespace UnityEngine.UI {
 
     public class InputField : Selectable {
         [SerializeField] protected Text m_TextComponent;
-        [SerializeField] protected Graphic m_Placeholder;
         [SerializeField] protected string m_Text = string.Empty;
 
         // The Text child that displays what was typed.
         public Text textComponent {
             get { return m_TextComponent; }
             set { m_TextComponent = value; UpdateLabel(); }
-        }
-
-        // Shown (enabled) only while the text is empty.
-        public Graphic placeholder {
-            get { return m_Placeholder; }
-            set { m_Placeholder = value; UpdateLabel(); }
         }
 
         public string text {
@@ -87,7 +80,6 @@ namespace UnityEngine.UI {
 
         protected void UpdateLabel() {
             if (m_TextComponent != null) m_TextComponent.text = m_Text;
-            if (m_Placeholder != null) m_Placeholder.enabled = m_Text.Length == 0;
         }
     }
 }
