@@ -130,6 +130,10 @@ public class AudioManager : MonoBehaviour
         {
             PlayEffect(name);
 
+            // A name with no clip found plays nothing, so there is no length to block others for.
+            if (soundEffects.clip == null)
+                return;
+
             inTelephone = true;
             // While inTelephone is set, every PlayEffect is ignored until the clip's length in
             // seconds has passed.

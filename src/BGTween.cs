@@ -826,6 +826,7 @@ public class BGTween : MonoBehaviour
 			// The second phase is stretched to 5 times tick2Duration and breaks at 20%, so it runs
 			// tick2Duration seconds. It closes 20% of the gap that remains from tempPosition to
 			// the end.
+			tempPosition=transform.localPosition;
 			time = tick2Duration*5f;
 			timer = 0f;
 			while (timer < time)
@@ -845,6 +846,7 @@ public class BGTween : MonoBehaviour
 			// tick3 is 1, so this break is never taken: timer/time stays below 1 while the loop
 			// runs. The third phase therefore lerps the full remaining distance over tick3Duration
 			// seconds, and SetToEndValue then snaps exactly to the end.
+			tempPosition=transform.localPosition;
 			time = tick3Duration;
 			timer = 0f;
 			while (timer < time)
@@ -881,6 +883,7 @@ public class BGTween : MonoBehaviour
 				}
 				
 				refTime = Time.realtimeSinceStartup;
+				tempPosition=transform.localPosition;
 				time = tick2Duration*5f;
 				timer = 0f;
 				while (timer < time)
@@ -897,6 +900,7 @@ public class BGTween : MonoBehaviour
 				}
 				
 				refTime = Time.realtimeSinceStartup;
+				tempPosition=transform.localPosition;
 				time = tick3Duration;
 				timer = 0f;
 				while (timer < time)
@@ -1301,6 +1305,7 @@ public class BGTween : MonoBehaviour
 				yield return new WaitForEndOfFrame();
 			}
 			
+			tempPosition=transform.localPosition;
 			time = tick2Duration*5f;
 			timer = 0f;
 			while (timer < time)
@@ -1316,6 +1321,7 @@ public class BGTween : MonoBehaviour
 				yield return new WaitForEndOfFrame();
 			}
 			
+			tempPosition=transform.localPosition;
 			time = tick3Duration;
 			timer = 0f;
 			while (timer < time)
@@ -1350,6 +1356,7 @@ public class BGTween : MonoBehaviour
 					yield return new WaitForEndOfFrame();
 				}
 				
+				tempPosition=transform.localPosition;
 				time = tick2Duration*5f;
 				timer = 0f;
 				while (timer < time)
@@ -1365,6 +1372,7 @@ public class BGTween : MonoBehaviour
 					yield return new WaitForEndOfFrame();
 				}
 				
+				tempPosition=transform.localPosition;
 				time = tick3Duration;
 				timer = 0f;
 				while (timer < time)
@@ -1569,8 +1577,8 @@ public class BGTween : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Stop always raises the finish event, even when nothing was running. That means any disable
-	/// raises onTweenFinished too, through OnDisable.
+	/// Stop raises the finish event when a tween was running, so a disable during a run raises
+	/// onTweenFinished too, through OnDisable.
 	/// </summary>
 	public void Stop()
 	{
@@ -1579,8 +1587,8 @@ public class BGTween : MonoBehaviour
 			StopCoroutine(activeCoroutine);
 		}
 		
-		// When called from OnDisable, the object is already becoming inactive at this point.
-		if (turnOffOnFinished)
+		// When called from OnDisable, the object is already becoming inactive and is left to it.
+		if (turnOffOnFinished && gameObject.activeInHierarchy)
 		{
 			gameObject.SetActive(false);
 		}
@@ -1729,6 +1737,10 @@ public class BGTween : MonoBehaviour
 	/// </summary>
 	private void CallEventFinished()
 	{
+		// Raised once a run: turning off on finish raises it through OnDisable first.
+		if(!isRunning)
+			return;
+		isRunning=false;
 		if(onTweenFinished!=null)
 		{
 			onTweenFinished();
@@ -1763,7 +1775,7 @@ public class BGTween : MonoBehaviour
 			}
 			break;
 		case Type.Vector2:
-			IsUsingObjectReference(true);
+			IsUsingObjectReference(false);
 			switch (transformEdit)
 			{
 			case TransformEdit.Position:

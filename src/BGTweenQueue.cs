@@ -27,11 +27,12 @@ public class BGTweenQueue : MonoBehaviour {
 				tweens[i].Play();
 
 				yield return new WaitForSeconds(tweens[i].timeDuration);
-				OnQueueТweenFinished();
 			}
+			OnQueueТweenFinished();
 		} else {
 			while(true) {
 				for(int i = 0; i < tweens.Length; i++) {
+					OnQueueItemStarted();
 					yield return new WaitForSeconds(delay);
 
 					tweens[i].Play();

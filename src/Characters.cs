@@ -44,13 +44,13 @@ public class Characters : ScriptableObject {
     }
 
     /// <summary>
-    /// Appends 59 characters with IDs 0 to 58, where each ID equals its index in allCharacters.
-    /// Lookups by index such as SetOnlyPlayer and AddCharacterAndGetID depend on that match, so new
-    /// entries must keep IDs contiguous and in order. The method never clears the list, so calling
-    /// it twice duplicates every ID, and FirstOrDefault lookups then return the first copy.
+    /// Builds the list afresh with 59 characters with IDs 0 to 58, where each ID equals its index in
+    /// allCharacters. Lookups by index such as SetOnlyPlayer and AddCharacterAndGetID depend on
+    /// that match, so new entries must keep IDs contiguous and in order.
     /// </summary>
     void InitializeCharacters() {
         OldCharacterData blueCharacter;
+        allCharacters.Clear();
 
         #region Blue
         // Every entry gets the same stats: Strength 30, ArmorRating 3, Dexterity 15, Vitality 25,
@@ -1250,8 +1250,7 @@ public class Characters : ScriptableObject {
     /// <summary>
     /// Builds the catalogue only while allDecks is empty, so a second call after a successful build
     /// does nothing. For any gameplay other than LudoStandard the character list is built but
-    /// allDecks stays empty, so every later call runs InitializeCharacters again and appends a
-    /// second full set of 59 characters.
+    /// allDecks stays empty, so every later call builds the character list again.
     /// </summary>
     public void InitData()
     {

@@ -349,7 +349,7 @@ public class GameController : MonoBehaviour
     //RPC event
     public void PlayerLeaved(Transform enemy)//call dir rpc other clients that someone left and no data needed
     {
-        if (enemyDisconnected != null) enemyDisconnected(this.transform);
+        if (enemyDisconnected != null) enemyDisconnected(enemy);
         
         
     }

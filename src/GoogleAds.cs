@@ -28,8 +28,8 @@ public class GoogleAds : MonoBehaviour
         MobileAds.Initialize(appId);
 
 
-        // Instance is the library's shared rewarded object. Each Start adds these handlers again,
-        // so a second started component would grant the prize twice.
+        // Instance is the library's shared rewarded object, so the handlers are taken off again in
+        // OnDestroy; otherwise a component of an earlier scene would grant the prize again.
         rewardBasedVideoAd = RewardBasedVideoAd.Instance;
         rewardBasedVideoAd.OnAdRewarded += HandleOnAdRewarded;
         rewardBasedVideoAd.OnAdLoaded += HandleRewardBasedVideoLoaded;
@@ -39,8 +39,21 @@ public class GoogleAds : MonoBehaviour
         rewardBasedVideoAd.OnAdClosed += HandleRewardBasedVideoClosed;
         rewardBasedVideoAd.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
 
-        // Only the interstitial is requested here, and only once per component in this class.
+        // Only the interstitial is requested here; ShowInterstitialAd requests the next one.
         RequestInterstitial();
+    }
+
+    private void OnDestroy()
+    {
+        if (rewardBasedVideoAd == null)
+            return;
+        rewardBasedVideoAd.OnAdRewarded -= HandleOnAdRewarded;
+        rewardBasedVideoAd.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+        rewardBasedVideoAd.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+        rewardBasedVideoAd.OnAdOpening -= HandleRewardBasedVideoOpened;
+        rewardBasedVideoAd.OnAdStarted -= HandleRewardBasedVideoStarted;
+        rewardBasedVideoAd.OnAdClosed -= HandleRewardBasedVideoClosed;
+        rewardBasedVideoAd.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
     }
 
     // Returns an ad request with test devices registered.
@@ -115,9 +128,13 @@ public class GoogleAds : MonoBehaviour
 
     public void ShowInterstitialAd()
     {
-        // interstitial is assigned in Start, so calling this earlier throws.
+        // interstitial is assigned in Start, so calling this earlier throws. An interstitial shows
+        // once, so the next one is requested right after.
         if (this.interstitial.IsLoaded())
+        {
             this.interstitial.Show();
+            RequestInterstitial();
+        }
         else
             print("Unity_Interstitial is not ready yet");
     }

@@ -35,16 +35,17 @@ public static class Helpers
 		}
 	}
 
+	// One generator for every call: generators made in quick succession get the same time-based seed.
+	private static readonly System.Random rnd = new System.Random();
+
 	public static int RandomNumber (int min, int max)
 	{
-		System.Random rnd = new System.Random();
 		return rnd.Next(min, max);
 	}  
 
 	public static float RandomNumber (float min, float max)
 	{
-		System.Random rnd = new System.Random();
-		return (float)(rnd.Next( (int) min, (int) max));
+		return (float)(min + rnd.NextDouble() * (max - min));
 	}
 
 	public static string NetViewID  

@@ -323,7 +323,8 @@ public class LudoStandard : MonoBehaviour, Game
             currentMap = Helpers.CharactersData.allMaps.Count - 1;
         }
 
-        GameController.instance.tableNumber = currentMap;
+        // tableNumber counts maps from 1.
+        GameController.instance.tableNumber = currentMap + 1;
     }
 
     public void ChooseCharacters(int increment)

@@ -25,8 +25,8 @@ public class OnePanel : MonoBehaviour
     {
         if (OnOpen != null)
         {
-            OnOpen.RemoveAllListeners();
             OnOpen.Invoke();
+            OnOpen.RemoveAllListeners();
         }
     }
 

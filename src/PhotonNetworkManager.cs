@@ -134,13 +134,15 @@ public class PhotonNetworkManager : Photon.PunBehaviour
 
             }
                 
-            if (!Network.isServer) // if im client and joined the room and scene is loaded I have to request for initializes
+            if (!PhotonNetwork.isMasterClient) // if im client and joined the room and scene is loaded I have to request for initializes
             {
                 GameController.instance.ClientPhotonJoinRoom();
             }
             else
             {
                 GameController.instance.InitializeServer();
+                // The master plays too: its room's players join this scene as on any client.
+                GameController.instance.ClientPhotonJoinRoom();
             }
         }
     }
@@ -281,7 +283,7 @@ public class PhotonNetworkManager : Photon.PunBehaviour
     void GetCurrentDataFromServer(PhotonPlayer pPlayer)
     {
         string playersSerData = Helpers.SerializeBinaryDataToString<List<Player>>(GameController.instance.allPlayers);
-        photonView.RPC("ReturnPlayersData", PhotonTargets.Others, GameController.instance.mePlayer.photonPlayer, playersSerData);
+        photonView.RPC("ReturnPlayersData", PhotonTargets.Others, pPlayer, playersSerData);
     }
 
     [PunRPC]

@@ -243,7 +243,7 @@ public class PlayerDatabase : MonoBehaviour {
 
             float packageSize = serializedData.Length;
             if(packageSize > 0) {
-                string numberOfParts = (packageSize / chunkSize).ToString();
+                string numberOfParts = (packageSize / chunkSize).ToString(System.Globalization.CultureInfo.InvariantCulture);
                 string[] numberOfPartsString = numberOfParts.Split('.');
 
                 parts = Convert.ToInt32(numberOfPartsString[0]);
@@ -361,7 +361,8 @@ public class PlayerDatabase : MonoBehaviour {
                             netplayerData = int.Parse(findUser["networkPlayer"].ToString());
                         }
                         if(findUser.ContainsKey("networkViewID")) {
-                            networkViewIDData = findUser["networkViewID"].ToString();
+                            // Null until the player has sent its first update.
+                            networkViewIDData = (string)findUser["networkViewID"];
                         }
                         if(findUser.ContainsKey("playerName")) {
                             playerNameData = findUser["playerName"].ToString();

@@ -191,6 +191,9 @@ public class ScrollRectSnap : MonoBehaviour {
             StopCoroutine(inst);
         }
 
+        // The nearest index was found in the list before the rebuild, which may now be shorter.
+        minObjectsDistance = Math.Min(minObjectsDistance, objectsInScroller.Count - 1);
+
         var minRect = objectsInScroller[minObjectsDistance].GetComponent<RectTransform>();
 
         // Target offset assumes equal-width items laid out from zero: index 2, width 300, spacing
@@ -341,8 +344,10 @@ public class ScrollRectSnap : MonoBehaviour {
         // Waits a frame so a SnapMe queued in that time is cancelled before the jump.
         CancelInvoke("SnapMe");
 
-        if (!objectsLoaded)
+        if (!objectsLoaded) {
+            scroller.inertia = true;
             yield break;
+        }
 
         if (inst != null) {
             StopCoroutine(inst);

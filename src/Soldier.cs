@@ -143,14 +143,6 @@ public class Soldier : MonoBehaviour {
 
         if (field.Owner != null && field.Owner.playerOwnerIdInList != playerOwnerIdInList) {
             enemy = field.Owner;
-            var soldierTrigger = transform.Find("SoldierTrigger").GetComponent<SphereCollider>();
-            // An enemy already inside the trigger radius is attacked at once, because
-            // OnTriggerEnter will not fire for it.
-            if (Vector3.Distance(soldierTrigger.transform.position, enemy.transform.position) < soldierTrigger.radius) {
-                AudioManager.instance.StopEffect(audioWalk);
-
-                AttackEnemy();
-            }
         } else {
             enemy = null;
         }
@@ -172,6 +164,18 @@ public class Soldier : MonoBehaviour {
         AudioManager.instance.PlayEffect(audioWalk, true);
 
         StartCoroutine("ChechIfStuck");
+
+        if (enemy != null) {
+            var soldierTrigger = transform.Find("SoldierTrigger").GetComponent<SphereCollider>();
+            // An enemy already inside the trigger radius is attacked at once, because
+            // OnTriggerEnter will not fire for it. This comes after the walk is set up, so the
+            // attack's stop, animation and sound are not overridden by it.
+            if (Vector3.Distance(soldierTrigger.transform.position, enemy.transform.position) < soldierTrigger.radius) {
+                AudioManager.instance.StopEffect(audioWalk);
+
+                AttackEnemy();
+            }
+        }
     }
 
     public void MoveUnitFromEditor() {

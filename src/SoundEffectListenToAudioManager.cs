@@ -20,8 +20,9 @@ public class SoundEffectListenToAudioManager : MonoBehaviour
         {
             ChangeValue(PlayerPrefs.GetFloat("BackgroundMusic"));
         }
-        // Both types follow the effects volume event. AudioManager raises no event for music.
-        AudioManager.instance.onSoundFXChanged += ChangeValue;
+        // Only effects follow the effects volume event. AudioManager raises no event for music.
+        if (type == Type.soundFX)
+            AudioManager.instance.onSoundFXChanged += ChangeValue;
     }
 
     void ChangeValue(float soundValue)

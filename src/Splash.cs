@@ -23,8 +23,8 @@ public class Splash : MonoBehaviour {
     public bool separateThread;
 
     private Thread _loading;
-    private bool _threadRunning;
-    private bool workDone;
+    private volatile bool _threadRunning;
+    private volatile bool workDone;
 
     private int levelLoading;
 
@@ -191,11 +191,21 @@ public class Splash : MonoBehaviour {
 
     }
 
+    void Update() {
+        // Work handed over by the loading thread runs here, on the main thread.
+        lock (ExecuteOnMainThread) {
+            while (ExecuteOnMainThread.Count > 0)
+                ExecuteOnMainThread.Dequeue()();
+        }
+    }
+
     void LoadingThread() {
         _threadRunning = true;
         workDone = false;
 
-        while (_threadRunning && !workDone) {
+        // Engine objects and the scene loader belong to the main thread: the loading steps go
+        // there once, and this thread waits until OnSceneLoaded ends the wait.
+        lock (ExecuteOnMainThread) ExecuteOnMainThread.Enqueue(() => {
             if (hasSlider)
                 slProgress.value = 0;
 
@@ -213,9 +223,13 @@ public class Splash : MonoBehaviour {
             } else {
                 lblProgress.text = "Loading...";
             }
-        }
 
-        GetComponent<AudioListener>().enabled = false;
+            GetComponent<AudioListener>().enabled = false;
+        });
+
+        while (_threadRunning && !workDone) {
+            Thread.Sleep(10);
+        }
     }
 
     private void ConstructLoadingTips() {

@@ -6,7 +6,7 @@ public class TouchOnScreen : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
     private bool move;
     private int fingerId = -1;
 
-    private RectTransform joystickRect;
+    [SerializeField] private RectTransform joystickRect;
 
     void Start() {
     }

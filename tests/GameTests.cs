@@ -160,6 +160,15 @@ public class GameTests
         Until(RedToRoll);
         Assert.Equal("Field0", Red(0).unitField.name);
         Assert.Equal(PosOnField.inField, Red(0).posOnField);
+
+        // An enemy already within reach is attacked at once: the attacker stands while it strikes.
+        Red(0).transform.position = green.transform.position + new Vector3(0.5f, 0, 0);
+        Vector3 striking = Red(0).transform.position;
+        Red(0).SetAllFieldsInPath(new System.Collections.Generic.List<Field> { green.unitField });
+        Red(0).MoveUnit(green.unitField);
+        Play.Do("wait 1");
+        Assert.Equal(striking, Red(0).transform.position);
+        Assert.Equal("sword hit", Audio[1].clip.name);
         Play.NoExceptions();
     }
 

@@ -111,10 +111,13 @@ public class MenuTests
     public void M4_VolumeSlidersChangeTheAudioAndAreSaved()
     {
         Play.NewInstall();
+        var radio = new GameObject("Radio", typeof(AudioSource)).AddComponent<SoundEffectListenToAudioManager>();
+        radio.type = SoundEffectListenToAudioManager.Type.music;
         Play.Do("type InputField Ann", "click btnSettings", "wait 0.1", "slide sldSoundFX 0.2", "slide sldMusic 0.3");
         Assert.Equal(0.2f, AudioManager.instance.SoundFX);
         Assert.Equal(0.3f, AudioManager.instance.Music);
         Assert.Equal(0.2f, Camera.main.GetComponent<AudioSource>().volume);
+        Assert.Equal(0.5f, radio.GetComponent<AudioSource>().volume); // music keeps the music volume it started with
 
         Play.Restart();
         string shown = string.Join("\n", Play.Do("click btnSettings", "wait 0.1", "show"));
@@ -134,6 +137,11 @@ public class MenuTests
         Play.Do("drag ScrollContainerMaps 100", "wait 1");
         Assert.Equal(2, Carousel("ScrollContainerMaps").currentSelectedIndex);
         Assert.Equal(-640f, Carousel("ScrollContainerMaps").holder.anchoredPosition.x, 1);
+        // The item it stood on is hidden before the next snap: it snaps to the last one left.
+        Play.Do("drag ScrollContainerMaps -320", "wait 1");
+        Host.Find("ScrollContainerMaps").transform.GetChild(0).GetChild(3).gameObject.SetActive(false);
+        Play.Do("drag ScrollContainerMaps 10", "wait 1");
+        Assert.Equal(2, Carousel("ScrollContainerMaps").currentSelectedIndex);
 
         Play.Do("click btnSwitchDecks", "wait 0.1", "drag ScrollContainerDecks -320", "wait 1");
         Assert.Null(Host.Find("pnlMaps/pnlMaps"));
@@ -184,6 +192,23 @@ public class MenuTests
         Play.Do("wait 1");
         Assert.Equal(2, Application.loadedLevel);
         Play.NoExceptions();
+
+        // ChooseMap counts maps from 1 as the carousel does.
+        ToMaps(0);
+        ((LudoStandard)GameController.instance.game).ChooseMap(1);
+        GameController.instance.CreateSinglePlayerGame();
+        Play.Do("wait 1.5");
+        Assert.Equal(2, Application.loadedLevel);
+
+        // The splash can load on its own thread: the scene loads once and its game starts.
+        ToMaps(0);
+        Splash._splashInstance.separateThread = true;
+        int loads = 0;
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (s, m) => loads++;
+        Play.Do("click btnPlay", "wait 3");
+        Assert.Equal((1, 1), (Application.loadedLevel, loads));
+        Assert.Contains("panel pnlHud", Play.Do("show")[0]);
+        Play.NoExceptions();
     }
 
     [Fact]
@@ -221,12 +246,19 @@ public class MenuTests
     public void M9_ARewardedVideoThanksAndARemovedBannerStaysAwayInTheGame()
     {
         ToMaps(0);
-        Play.Do("click btnExtraCoins");
+        // After a game and back to the menu, one watch gives one prize.
+        Play.Do("click btnPlay", "wait 1.5", "click pnlHud/btnSettings", "click btnBackToMain", "wait 1.5", "click btnSinglePlayer", "wait 0.1");
+        Assert.Single(Play.Do("click btnExtraCoins"), l => l.Contains("you just got"));
         Assert.Equal("Thank You for watching!", Note());
         Assert.True(Constants.EXTRA_COINS);
         Assert.Null(Host.Find("btnExtraCoins"));
 
-        string game = string.Join("\n", Play.Do("click btnRemoveBanner", "click btnPlay", "wait 1.5"));
+        // An interstitial shows once: the next one is loaded for the next show.
+        Play.Do("click btnRemoveBanner");
+        int from = Host.Output.Count;
+        Object.FindObjectOfType<GoogleAds>().ShowInterstitialAd();
+        Assert.DoesNotContain("Log: Unity_Interstitial is not ready yet", Host.Output.Skip(from));
+        string game = string.Join("\n", Play.Do("click btnPlay", "wait 1.5"));
         Assert.Equal(1, Application.loadedLevel);
         Assert.DoesNotContain("Unity_RequestBanner", game);
         Play.NoExceptions();

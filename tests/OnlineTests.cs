@@ -50,6 +50,13 @@ public class OnlineTests
         Assert.Same(me, gc.mePlayer);
         Assert.True(me.photonPlayer.IsLocal);
         Assert.All(me.soldiers, s => Assert.Equal(PosOnField.inHome, s.posOnField));
+        // the master also runs the server's side: its player database holds it
+        Assert.Equal("Ann", Assert.Single(Host.Find("Multiplayer").GetComponent<PlayerDatabase>().PlayerList).playerName);
+        // listeners are told which enemy left
+        Transform left = null, bob = new GameObject("Bob").transform;
+        gc.enemyDisconnected += enemy => left = enemy;
+        gc.PlayerLeaved(bob);
+        Assert.Same(bob, left);
 
         gc.dice.diceReturnState = Dice.DiceReturnState.valuePredefined;
         gc.dice.predinedNumber = 6;
@@ -157,6 +164,12 @@ public class OnlineTests
         db.ResetAllKills();
         Assert.Equal(0, db.GetMyKills());
         Assert.Equal(new[] { "annView", botView }, db.GetAllDiscPlayers(Network.player));
+        // a server whose decimal separator is a comma still sends the list
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { db.SetAllData(); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+        Play.NoExceptions();
         view.RPC("RemovePlayerFromList", RPCMode.All, Network.player);
         Assert.Empty(db.PlayerList);
 
@@ -166,14 +179,15 @@ public class OnlineTests
         string json = Json.Serialize(new Dictionary<string, object> {
             { "0", new Dictionary<string, object> { { "networkPlayer", "0" }, { "networkViewID", "hostView" }, { "playerName", "Host" },
                 { "playerKills", "2" }, { "playerDead", "1" }, { "playerTeam", "1" }, { "playerScore", "0" }, { "isAI", "False" }, { "playerRank", "general" } } },
-            { "1", new Dictionary<string, object> { { "networkPlayer", "0" }, { "networkViewID", "botView" }, { "playerName", "Bot" }, { "isAI", "True" } } } });
+            { "1", new Dictionary<string, object> { { "networkPlayer", "0" }, { "networkViewID", "botView" }, { "playerName", "Bot" }, { "isAI", "True" } } },
+            { "2", new Dictionary<string, object> { { "networkPlayer", "1" }, { "networkViewID", null }, { "playerName", "Cid" } } } });
         int third = json.Length / 3;
         view.RPC("ReturnDataToPlayer", RPCMode.All, Network.player, json.Substring(0, third), 3);
         view.RPC("ReturnDataToPlayer", RPCMode.All, Network.player, json.Substring(third, third), 2);
         Assert.Equal(0, received);
         view.RPC("ReturnDataToPlayer", RPCMode.All, Network.player, json.Substring(2 * third), 0);
         Assert.Equal(1, received);
-        Assert.Equal(new[] { "Host", "Bot" }, db.PlayerList.Select(p => p.playerName));
+        Assert.Equal(new[] { "Host", "Bot", "Cid" }, db.PlayerList.Select(p => p.playerName));
         Assert.Equal(2, db.FindCharacter("hostView").playerKills);
 
         view.RPC("ReturnDataToPlayer", RPCMode.All, Network.player, json.Replace("\"2\"", "\"3\""), 0);

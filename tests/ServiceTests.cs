@@ -50,6 +50,10 @@ public class ServiceTests
         Play.NewInstall();
         AudioManager audio = AudioManager.instance;
         AudioSource fx = Sources()[1];
+        // a name with no clip blocks nothing
+        audio.PlayTelephoneEffect("NoSuchClip");
+        audio.PlayEffect("Footsteps", true);
+        Assert.Equal("Footsteps", fx.clip.name);
         audio.PlayTelephoneEffect("Click");
         audio.PlayEffect("Footsteps", true);
         Assert.Equal("Click", fx.clip.name);
@@ -103,13 +107,15 @@ public class ServiceTests
             Tween(Tweens.SpriteSwap, t => { t.mySprite = a; t.swapSprite = b; }, typeof(Image)),
             Tween(Tweens.Character, t => { t.textToLerp = "Ludo"; t.timeDuration = 0.05f; }, typeof(Text)),
             Tween(Tweens.Count, t => { t.countFrom = 3; t.countTo = 0; t.timeDuration = 0.05f; }, typeof(Text)),
+            Tween(Tweens.Classic, t => { t.vector3ValueEnd = v; t.turnOffOnFinished = true; }),
         };
         int finished = 0;
         foreach (BGTween t in tweens) { t.onTweenFinished += () => finished++; t.Play(); }
         Play.Do("wait 0.3");
         Assert.Equal(b, tweens[7].GetComponent<Image>().sprite);
         Play.Do("wait 0.3");
-        Assert.Equal(10, finished);
+        Assert.Equal(11, finished);
+        Assert.True(tweens.All(t => !t.isRunning) && !tweens[10].gameObject.activeSelf);
         Assert.Equal((v, v, v, new Vector3(2, 1, 0)), (tweens[0].transform.position, tweens[2].transform.localScale, tweens[6].transform.localPosition, tweens[5].transform.position));
         Assert.Equal(90f, tweens[1].transform.eulerAngles.y, 3);
         Assert.Equal(new Vector2(100, 50), ((RectTransform)tweens[3].transform).anchoredPosition);
@@ -147,9 +153,14 @@ public class ServiceTests
         queue.onQueueNextItemStarted += () => started++;
         queue.onQueueFinished += () => done++;
         Play.Do("wait 0.8");
-        Assert.Equal((Vector3.one, Vector3.zero, 2, 1), (first.transform.position, second.transform.position, started, done));
+        Assert.Equal((Vector3.one, Vector3.zero, 2, 0), (first.transform.position, second.transform.position, started, done));
         Play.Do("wait 0.7");
-        Assert.Equal((Vector3.one, 2, 2), (second.transform.position, started, done));
+        Assert.Equal((Vector3.one, 2, 1), (second.transform.position, started, done));
+        // looping, each item still reports its start, and the queue never finishes
+        queue.loopQueue = true;
+        queue.PlayQueue();
+        Play.Do("wait 1");
+        Assert.Equal((4, 1), (started, done));
         Play.NoExceptions();
     }
 
@@ -181,6 +192,8 @@ public class ServiceTests
         Assert.Equal(new System.DateTime(2024, 3, 7, 13, 5, 9), Helpers.GetTimeFromString("3/7/2024 1:05:09 PM"));
         Assert.Equal("RGBA(51, 102, 153, 128)", Helpers.GetColorFromHex("80336699").ToString());
         Assert.Equal("2:05", Helpers.NiceTimeFormatFromSecounds(125f));
+        float[] draws = Enumerable.Range(0, 5).Select(_ => Helpers.RandomNumber(0f, 1f)).ToArray();
+        Assert.True(draws.All(d => d >= 0f && d < 1f) && draws.Distinct().Count() > 1);
         var found = AudioManager.instance.gameObject.GetMethods(typeof(void), new[] { typeof(string) }, Flags.Instance | Flags.Public | Flags.DeclaredOnly);
         Assert.True(found.Count == 5 && found.Any(m => m.Name == "PlayTelephoneEffect") && found.All(m => m.Name != "PlayEffect"));
 
