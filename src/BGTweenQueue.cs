@@ -28,7 +28,7 @@ public class BGTweenQueue : MonoBehaviour {
 
 				yield return new WaitForSeconds(tweens[i].timeDuration);
 			}
-			OnQueueТweenFinished();
+			OnQueueTweenFinished();
 		} else {
 			while(true) {
 				for(int i = 0; i < tweens.Length; i++) {
@@ -79,7 +79,7 @@ public class BGTweenQueue : MonoBehaviour {
 		}
 	}
 	
-	void OnQueueТweenFinished() {
+	void OnQueueTweenFinished() {
 		if(onQueueFinished != null) {
 			onQueueFinished();
 		}
