@@ -1157,12 +1157,7 @@ public class Characters : ScriptableObject {
     /// </summary>
     public OldCharacterData GetFromAllCharDataById(int id)
     {
-        OldCharacterData result = null;
-
-        result = allCharacters.FirstOrDefault (g => g.ID == id);
-
-
-        return result;
+        return allCharacters.FirstOrDefault (g => g.ID == id);
     }
 
     /// <summary>
@@ -1186,9 +1181,7 @@ public class Characters : ScriptableObject {
     /// throws before the null check, so -1 comes back only when the slot itself holds null.
     /// </summary>
     public int GetCharacterForPositionInAvailableList (int posInList) {
-		OldCharacterData charData = null;
-
-		charData = allCharactersAvailable [posInList];
+		OldCharacterData charData = allCharactersAvailable [posInList];
         if (charData != null)
         {
             return charData.ID;
@@ -1234,8 +1227,7 @@ public class Characters : ScriptableObject {
     /// </summary>
     public Deck GetDeckById(int id)
     {
-        var newId = id;
-        return allDecks.FirstOrDefault(g => g.id == newId);
+        return allDecks.FirstOrDefault(g => g.id == id);
     }
 
     /// <summary>
@@ -1420,8 +1412,8 @@ public class Characters : ScriptableObject {
         }
         #endregion
 
-        // Only maps 0 and 1 start unlocked. Each map sets both Price and price, to different
-        // values, so code reading one will not see the other.
+        // Only maps 0 and 1 start unlocked. Each map sets both Price and price; Price is the
+        // property over price, so the later price = 2000 is the one that stands.
         allMaps.Clear();
         Map map = new Map()
             {

@@ -105,7 +105,7 @@ public static class Helpers
 
 			if (saved.Date != currentDate.Date)
 			{
-				willBonus = (100);
+				willBonus = 100;
 			}
 		}
 
@@ -215,9 +215,7 @@ public static class Helpers
 
 	public static T DeserializeBinaryDataFromString <T> (string serializedObject)
 	{
-		string playerPrefsVar =  serializedObject;
-
-		MemoryStream msB = new MemoryStream(Convert.FromBase64String(playerPrefsVar));
+		MemoryStream msB = new MemoryStream(Convert.FromBase64String(serializedObject));
 
 		BinaryFormatter bfB = new BinaryFormatter();
 
@@ -341,13 +339,13 @@ public static class Helpers
 
 	public static List<MethodInfo> GetMethods(this GameObject go, Type returnType, Type[] paramTypes, BindingFlags flags) 
 	{
-		MonoBehaviour[] methods = go.GetComponents <MonoBehaviour> ();
-		List<MethodInfo> mathodu = new List<MethodInfo> ();
-		foreach (var item in methods)
+		MonoBehaviour[] behaviours = go.GetComponents <MonoBehaviour> ();
+		List<MethodInfo> methods = new List<MethodInfo> ();
+		foreach (var item in behaviours)
 		{
-			mathodu.AddRange(GetMethods(item, returnType, paramTypes, flags));
+			methods.AddRange(GetMethods(item, returnType, paramTypes, flags));
 		}
-		return mathodu;
+		return methods;
 	}    
 
 	public static bool IsEqualTo<T>(this IList<T> list, IList<T> other) 
@@ -451,7 +449,6 @@ public static class Helpers
 				{
 					if (myObjFields[x].Name == ("id")) 
 					{
-						Type t = myObjFields [x].GetValue(value[i]).GetType ();
 						string c = myObjFields [x].GetValue(value[i]).ToString();
 
 						int parsed = int.Parse (c);

@@ -63,7 +63,6 @@ public class PhotonNetworkManager : Photon.PunBehaviour
                 {
                     if(room.CustomProperties.ContainsKey("Table"))
                     {
-                        var cp = room.CustomProperties;
                         var tableID = int.Parse(room.CustomProperties["Table"].ToString());
                         if(GameController.instance.tableNumber == tableID)
                         {

@@ -164,12 +164,12 @@ public class PlayerDatabase : MonoBehaviour {
     }
 
     public List<PlayerDataClass> GetAllNotMonsters() {
-        List<PlayerDataClass> PlayerList2 = new List<PlayerDataClass>();
+        List<PlayerDataClass> players = new List<PlayerDataClass>();
         foreach(var current in PlayerList) {
-            PlayerList2.Add(current);
+            players.Add(current);
         }
 
-        return PlayerList2;
+        return players;
     }
 
     [RPC]
@@ -420,8 +420,7 @@ public class PlayerDatabase : MonoBehaviour {
 
 
     void SetDataLocaly(int netplayerData, string networkViewIDData, string playerNameData, int playerKillsData, int playerDeadData, int playerTeamData, int skinIDData, int playerScoreData, bool isAIData, int idCharacter, bool isCharacter, bool isDestroyed, string rank, string skinPackage, int skinID) {
-        PlayerDataClass p = null;
-        p = PlayerList.FirstOrDefault(g => g.networkViewID == networkViewIDData);
+        PlayerDataClass p = PlayerList.FirstOrDefault(g => g.networkViewID == networkViewIDData);
         if(p != null) {
             p.networkPlayer = netplayerData;
             p.networkViewID = networkViewIDData;
@@ -484,10 +483,7 @@ public class PlayerDatabase : MonoBehaviour {
 
     //Find Character
     public PlayerDataClass FindCharacter(string netViewID) {
-        PlayerDataClass found = null;
-        found = PlayerList.FirstOrDefault(g => g.networkViewID == netViewID);
-
-        return found;
+        return PlayerList.FirstOrDefault(g => g.networkViewID == netViewID);
     }
 
     public string GetName(NetworkPlayer nPlayer) {
