@@ -796,12 +796,12 @@ public class GameController : MonoBehaviour
             else
             {
                 bool isDestField = false;
-                bool doly = false;
+                bool destFieldFound = false;
                 // If several branches lead into destination fields, the first one belonging to
-                // this colour wins, and doly stops both loops.
+                // this colour wins, and destFieldFound stops both loops.
                 for (int z = 0; z < tmpFi.allNext.Length; z++)
                 {
-                    if (doly)
+                    if (destFieldFound)
                     {
                         break;
                     }
@@ -815,7 +815,7 @@ public class GameController : MonoBehaviour
                             {
                                 return true;//can be our
                             }
-                            if (doly)
+                            if (destFieldFound)
                             {
                                 break;
                             }
@@ -823,7 +823,7 @@ public class GameController : MonoBehaviour
                             {
                                 isDestField = true;
                                 tmpFi = tmpFi.allNext[z];
-                                doly = true;
+                                destFieldFound = true;
                                 fieldsInPath.Add(tmpFi);
 
                                 if (i == diceSteps - 1)
@@ -908,10 +908,10 @@ public class GameController : MonoBehaviour
             else
             {
                 bool isDestField = false;
-                bool doly = false;
+                bool destFieldFound = false;
                 for (int z = 0; z < tmpFi.allNext.Length; z++)
                 {
-                    if (doly)
+                    if (destFieldFound)
                     {
                         break;
                     }
@@ -925,7 +925,7 @@ public class GameController : MonoBehaviour
                             {
                                 return true;//can be our
                             }
-                            if (doly)
+                            if (destFieldFound)
                             {
                                 break;
                             }
@@ -933,7 +933,7 @@ public class GameController : MonoBehaviour
                             {
                                 isDestField = true;
                                 tmpFi = tmpFi.allNext[z];
-                                doly = true;
+                                destFieldFound = true;
                                 fieldsInPath.Add(tmpFi);
                                 //
                                 if (i == diceSteps - 1)
@@ -1050,9 +1050,8 @@ public class GameController : MonoBehaviour
     }
     private void SheckPosition(Soldier solder)
     {
-        int totalLoops = diceSteps;
         Field tmFi = solder.unitField;
-        for (int i = 0; i < totalLoops; i++)
+        for (int i = 0; i < diceSteps; i++)
         {
 
             Field[] previus = tmFi.allNext;
@@ -1351,12 +1350,12 @@ public class GameController : MonoBehaviour
         {
             // The list is copied into a new list instead of being added to in place, so any code
             // holding the old list reference does not see the new player.
-            List<Player> aAlist = new List<Player>(allPlayers);
-            aAlist.Add(tPlayer);
+            List<Player> playersCopy = new List<Player>(allPlayers);
+            playersCopy.Add(tPlayer);
             allPlayers = new List<Player>();
-            for (int i = 0; i < aAlist.Count; i++)
+            for (int i = 0; i < playersCopy.Count; i++)
             {
-                allPlayers.Add(aAlist[i]);
+                allPlayers.Add(playersCopy[i]);
             }
         }
         //start
