@@ -50,12 +50,12 @@ public class LudoStandardView : MonoBehaviour, View
 
     private GameObject pnlDeck;
 
-    #region new chick
-    private RawImage questChick;
-    private BGTweenQueue chickShow;
+    #region general
+    private RawImage generalImage;
+    private BGTweenQueue generalShow;
     private BGTweenQueue notificationHintShow;
     private Text generalText;
-    private Dictionary<string, Texture> questPicokaImages;
+    private Dictionary<string, Texture> generalPortraits;
 
     private enum DialogType { turnChange, gotSix }
     #endregion
@@ -201,8 +201,8 @@ public class LudoStandardView : MonoBehaviour, View
             pnlVinningScreen.SetActive(false);
             pnlLooseScreen.SetActive(false);
 
-            #region new chick
-            questChick = allPanels["pnlHud"].transform.Find("General").GetComponent<RawImage>();
+            #region general
+            generalImage = allPanels["pnlHud"].transform.Find("General").GetComponent<RawImage>();
 
             Button graphicQualityButton = allPanels["pnlSettings"].transform.Find("btnGraphicQuality").GetComponent<Button>();
             txtGraphicQuality = graphicQualityButton.transform.Find("Text").GetComponent<Text>();
@@ -211,16 +211,16 @@ public class LudoStandardView : MonoBehaviour, View
             // because SetGraphicQuality uses all three in a game scene.
             CheckGraphicQuality();
 
-            if (chickShow == null)
+            if (generalShow == null)
             {
-                chickShow = questChick.GetComponent<BGTweenQueue>();
-                // The chick tween is put at its start position so the first PlayQueue slides it in
-                // from there.
-                chickShow.tweens[0].MoveToVector3ValueStart();
+                generalShow = generalImage.GetComponent<BGTweenQueue>();
+                // The general's tween is put at its start position so the first PlayQueue slides it
+                // in from there.
+                generalShow.tweens[0].MoveToVector3ValueStart();
             }
 
 
-            generalText = questChick.transform.Find("Label").GetComponent<Text>();
+            generalText = generalImage.transform.Find("Label").GetComponent<Text>();
             #endregion
 
             // The hint window is parked at its tween start before DelayStart plays it a frame
@@ -308,7 +308,7 @@ public class LudoStandardView : MonoBehaviour, View
     {
         yield return new WaitForEndOfFrame();
 
-        ChickNotification("Good luck me boy", true);
+        GeneralNotification("Good luck me boy", true);
         hint.text = "here are your hints";
 
         hint.gameObject.SetActive(true);
@@ -526,7 +526,7 @@ public class LudoStandardView : MonoBehaviour, View
         }
         #endregion
 
-        ChickNotification(GetDialog(DialogType.turnChange), true);
+        GeneralNotification(GetDialog(DialogType.turnChange), true);
 
         // Frame rate is taken from a single frame. Below 30 fps the player is warned on two turns,
         // and on the third the quality drops one step and the counter resets; at low quality no
@@ -543,7 +543,7 @@ public class LudoStandardView : MonoBehaviour, View
                 else
                 {
                     DegradeGraphicQuality();
-                    // This text replaces the turn line just shown by ChickNotification.
+                    // This text replaces the turn line just shown by GeneralNotification.
                     generalText.text = "I have degraded your Graphic Quality";
                     graphicQualityCounter = 0;
                 }
@@ -553,7 +553,7 @@ public class LudoStandardView : MonoBehaviour, View
 
     /// <summary>
     /// Picks a random line for the current general; an unknown general or dialog type gives an
-    /// empty string, and ChickNotification ignores empty strings.
+    /// empty string, and GeneralNotification ignores empty strings.
     /// </summary>
     private string GetDialog(DialogType dialogType)
     {
@@ -651,7 +651,7 @@ public class LudoStandardView : MonoBehaviour, View
 
                         if (GameController.instance.diceSteps == 6)
                         {
-                            ChickNotification(GetDialog(DialogType.gotSix), true);
+                            GeneralNotification(GetDialog(DialogType.gotSix), true);
                         }
 
                         hint.text = "Choose Character";
@@ -724,7 +724,7 @@ public class LudoStandardView : MonoBehaviour, View
 
     private void GenerateMaps()
     {
-        Transform content = allPanels["pnlMaps"].transform.Find("pnlMaps/ScrollContainerMaps/Scroll Panel").transform;
+        Transform content = allPanels["pnlMaps"].transform.Find("pnlMaps/ScrollContainerMaps/Scroll Panel");
 
         if (content.childCount == 0)
         {
@@ -743,11 +743,11 @@ public class LudoStandardView : MonoBehaviour, View
 
     private void SetupOneMap(GameObject prefab, Map m, Transform m_parent)
     {
-        GameObject newMap = Instantiate(prefab) as GameObject;
+        GameObject newMap = Instantiate(prefab);
 
         // Items keep their order in allMaps, so the child index equals the map index that BuyMap
         // uses.
-        newMap.transform.parent = m_parent.transform;
+        newMap.transform.parent = m_parent;
         newMap.name = m.Name;
 
         Text mapName = newMap.transform.Find("MapName").GetComponent<Text>();
@@ -783,7 +783,7 @@ public class LudoStandardView : MonoBehaviour, View
 
     private void GenerateDecks()
     {
-        Transform content = allPanels["pnlMaps"].transform.Find("pnlDecks/ScrollContainerDecks/Scroll Panel").transform;
+        Transform content = allPanels["pnlMaps"].transform.Find("pnlDecks/ScrollContainerDecks/Scroll Panel");
 
         if (content.childCount == 0)
         {
@@ -801,7 +801,7 @@ public class LudoStandardView : MonoBehaviour, View
     private void GenerateDecksHud()
     {
         pnlDeck = allPanels["pnlHud"].transform.Find("pnlChoice/pnlChoiceChild/pnlDecks").gameObject;
-        Transform content = pnlDeck.transform.Find("ScrollContainerDecks/Scroll Panel").transform;
+        Transform content = pnlDeck.transform.Find("ScrollContainerDecks/Scroll Panel");
 
         if (content.childCount == 0)
         {
@@ -822,21 +822,21 @@ public class LudoStandardView : MonoBehaviour, View
 
     void SetupOneDeck(GameObject prefab, Deck m, Transform m_parent)
     {
-        GameObject newMap = Instantiate(prefab) as GameObject;
+        GameObject newDeck = Instantiate(prefab);
 
-        newMap.transform.parent = m_parent.transform;
-        newMap.name = m.deckName;
+        newDeck.transform.parent = m_parent;
+        newDeck.name = m.deckName;
 
-        Text mapName = newMap.transform.Find("MapName").GetComponent<Text>();
-        mapName.text = m.deckName;
-        mapName.gameObject.SetActive(false);
+        Text deckName = newDeck.transform.Find("MapName").GetComponent<Text>();
+        deckName.text = m.deckName;
+        deckName.gameObject.SetActive(false);
 
-        RawImage image = newMap.transform.Find("MapTexture").GetComponent<RawImage>();
+        RawImage image = newDeck.transform.Find("MapTexture").GetComponent<RawImage>();
         image.texture = Resources.Load<Texture>(m.texturePath);
 
-        newMap.transform.localScale = Vector3.one;
+        newDeck.transform.localScale = Vector3.one;
 
-        GameObject pnlLocked = newMap.transform.Find("pnlLocked").gameObject;
+        GameObject pnlLocked = newDeck.transform.Find("pnlLocked").gameObject;
         pnlLocked.transform.position = new Vector3(pnlLocked.transform.position.x, pnlLocked.transform.position.y, 0);
 
         OnClickEventBinder onBind = pnlLocked.transform.Find("bntLocked").GetComponent<OnClickEventBinder>();
@@ -897,22 +897,22 @@ public class LudoStandardView : MonoBehaviour, View
     /// Empty messages and calls with hasImage false return early, before anything is shown; only
     /// calls with a portrait show the general.
     /// </summary>
-    public void ChickNotification(string message, bool hasImage = false)
+    public void GeneralNotification(string message, bool hasImage = false)
     {
         if (string.IsNullOrEmpty(message)) { return; }
 
-        if (chickShow == null)
+        if (generalShow == null)
         {
-            chickShow = questChick.GetComponent<BGTweenQueue>();
+            generalShow = generalImage.GetComponent<BGTweenQueue>();
         }
 
         if (!hasImage) { return; }
 
         // Portraits are loaded once per general and kept; a missing resource is not cached, so it
         // is tried again and the portrait stays empty.
-        if (questPicokaImages == null)
+        if (generalPortraits == null)
         {
-            questPicokaImages = new Dictionary<string, Texture>();
+            generalPortraits = new Dictionary<string, Texture>();
         }
 
         if (hasImage)
@@ -923,69 +923,69 @@ public class LudoStandardView : MonoBehaviour, View
             {
                 case 0:
                     {
-                        if (!questPicokaImages.ContainsKey("general_barbarian"))
+                        if (!generalPortraits.ContainsKey("general_barbarian"))
                         {
                             Texture newImage = (Texture)Resources.Load("Generals/general_barbarian");
                             if (newImage != null)
                             {
-                                questPicokaImages.Add("general_barbarian", newImage);
+                                generalPortraits.Add("general_barbarian", newImage);
                             }
                             portrait = newImage;
                         }
                         else
                         {
-                            portrait = questPicokaImages["general_barbarian"];
+                            portrait = generalPortraits["general_barbarian"];
                         }
                         break;
                     }
                 case 1:
                     {
-                        if (!questPicokaImages.ContainsKey("general_orc"))
+                        if (!generalPortraits.ContainsKey("general_orc"))
                         {
                             Texture newImage = (Texture)Resources.Load("Generals/general_orc");
                             if (newImage != null)
                             {
-                                questPicokaImages.Add("general_orc", newImage);
+                                generalPortraits.Add("general_orc", newImage);
                             }
                             portrait = newImage;
                         }
                         else
                         {
-                            portrait = questPicokaImages["general_orc"];
+                            portrait = generalPortraits["general_orc"];
                         }
                         break;
                     }
                 case 2:
                     {
-                        if (!questPicokaImages.ContainsKey("general_necro"))
+                        if (!generalPortraits.ContainsKey("general_necro"))
                         {
                             Texture newImage = (Texture)Resources.Load("Generals/general_necro");
                             if (newImage != null)
                             {
-                                questPicokaImages.Add("general_necro", newImage);
+                                generalPortraits.Add("general_necro", newImage);
                             }
                             portrait = newImage;
                         }
                         else
                         {
-                            portrait = questPicokaImages["general_necro"];
+                            portrait = generalPortraits["general_necro"];
                         }
                         break;
                     }
                 case 3:
                     {
-                        if (!questPicokaImages.ContainsKey("general_human"))
+                        if (!generalPortraits.ContainsKey("general_human"))
                         {
                             Texture newImage = (Texture)Resources.Load("Generals/general_human");
                             if (newImage != null)
                             {
-                                questPicokaImages.Add("general_human", newImage);
+                                generalPortraits.Add("general_human", newImage);
                             }
                             portrait = newImage;
                         }
                         else
                         {
-                            portrait = questPicokaImages["general_human"];
+                            portrait = generalPortraits["general_human"];
                         }
                         break;
                     }
@@ -998,17 +998,17 @@ public class LudoStandardView : MonoBehaviour, View
             generalText.gameObject.SetActive(true);
             generalText.text = message;
 
-            questChick.GetComponent<RawImage>().enabled = true;
-            questChick.GetComponent<RawImage>().texture = portrait;
+            generalImage.enabled = true;
+            generalImage.texture = portrait;
         }
 
-        if (!questChick.gameObject.activeSelf)
+        if (!generalImage.gameObject.activeSelf)
         {
-            questChick.gameObject.SetActive(true);
+            generalImage.gameObject.SetActive(true);
         }
 
-        chickShow.ClearAllTweenStartingEvents();
-        chickShow.PlayQueue();
+        generalShow.ClearAllTweenStartingEvents();
+        generalShow.PlayQueue();
     }
 
     /// <summary>
@@ -1016,9 +1016,9 @@ public class LudoStandardView : MonoBehaviour, View
     /// </summary>
     public void HideNotificationOnDisable()
     {
-        if (chickShow != null)
+        if (generalShow != null)
         {
-            chickShow.tweens[1].MoveToVector3ValueEnd();
+            generalShow.tweens[1].MoveToVector3ValueEnd();
             notificationHintShow.tweens[1].MoveToVector3ValueEnd();
         }
     }
