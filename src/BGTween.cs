@@ -70,14 +70,14 @@ public class BGTween : MonoBehaviour
 	#endregion
 	
 	#region VALUE
-	public Color colorValueStart = new Color(1, 1, 1, 1f);
-	public Color colorValueEnd = new Color(0, 0, 0, 1f);
+	public Color colorValueStart = Color.white;
+	public Color colorValueEnd = Color.black;
 	public float floatValueStart =0f;
 	public float floatValueEnd = 1f;
 	public Vector3 vector3ValueStart = Vector3.zero;
 	public Vector3 vector3ValueEnd = Vector3.zero;
-	public Vector2 vector2ValueStart = Vector3.zero;
-	public Vector2 vector2ValueEnd = Vector3.zero;
+	public Vector2 vector2ValueStart = Vector2.zero;
+	public Vector2 vector2ValueEnd = Vector2.zero;
 	public Sprite mySprite = null;
 	public Sprite swapSprite = null;
 	#endregion
@@ -528,30 +528,30 @@ public class BGTween : MonoBehaviour
 		{
 		case Type.Vector3:
 			IsUsingObjectReference(true);
-			Vector3 numberOfTimes=Vector3.zero;
+			Vector3 speed=Vector3.zero;
 			// Speed along each axis, in units per second, is range * numberOfPingPongs /
 			// timeDuration * 2. Example: start 0, end 10, numberOfPingPongs 3, timeDuration 1.5
 			// gives 10 * 3 / 1.5 * 2 = 40 units/s. One trip out and back covers 20 units and takes
 			// 0.5 s, so three trips fill the 1.5 s.
-			numberOfTimes.x=(Mathf.Max(vector3ValueEnd.x,vector3ValueStart.x)-Mathf.Min(vector3ValueEnd.x,vector3ValueStart.x))*numberOfPingPongs/timeDuration*2;
-			numberOfTimes.y=(Mathf.Max(vector3ValueEnd.y,vector3ValueStart.y)-Mathf.Min(vector3ValueEnd.y,vector3ValueStart.y))*numberOfPingPongs/timeDuration*2;
-			numberOfTimes.z=(Mathf.Max(vector3ValueEnd.z,vector3ValueStart.z)-Mathf.Min(vector3ValueEnd.z,vector3ValueStart.z))*numberOfPingPongs/timeDuration*2;
+			speed.x=(Mathf.Max(vector3ValueEnd.x,vector3ValueStart.x)-Mathf.Min(vector3ValueEnd.x,vector3ValueStart.x))*numberOfPingPongs/timeDuration*2;
+			speed.y=(Mathf.Max(vector3ValueEnd.y,vector3ValueStart.y)-Mathf.Min(vector3ValueEnd.y,vector3ValueStart.y))*numberOfPingPongs/timeDuration*2;
+			speed.z=(Mathf.Max(vector3ValueEnd.z,vector3ValueStart.z)-Mathf.Min(vector3ValueEnd.z,vector3ValueStart.z))*numberOfPingPongs/timeDuration*2;
 
 			// Mathf.PingPong only returns values from 0 to the axis range. The sign chosen below
 			// turns that into motion from start toward end, whichever of the two is larger.
 			Vector3 tempValues=new Vector3();
 			if(vector3ValueEnd.x<vector3ValueStart.x)
-				tempValues.x=vector3ValueStart.x-Mathf.PingPong(timer*numberOfTimes.x, Mathf.Max(vector3ValueEnd.x,vector3ValueStart.x)-Mathf.Min(vector3ValueEnd.x,vector3ValueStart.x));
+				tempValues.x=vector3ValueStart.x-Mathf.PingPong(timer*speed.x, Mathf.Max(vector3ValueEnd.x,vector3ValueStart.x)-Mathf.Min(vector3ValueEnd.x,vector3ValueStart.x));
 			else
-				tempValues.x=vector3ValueStart.x+Mathf.PingPong(timer*numberOfTimes.x, Mathf.Max(vector3ValueEnd.x,vector3ValueStart.x)-Mathf.Min(vector3ValueEnd.x,vector3ValueStart.x));
+				tempValues.x=vector3ValueStart.x+Mathf.PingPong(timer*speed.x, Mathf.Max(vector3ValueEnd.x,vector3ValueStart.x)-Mathf.Min(vector3ValueEnd.x,vector3ValueStart.x));
 			if(vector3ValueEnd.y<vector3ValueStart.y)
-				tempValues.y=vector3ValueStart.y-Mathf.PingPong(timer*numberOfTimes.y, Mathf.Max(vector3ValueEnd.y,vector3ValueStart.y)-Mathf.Min(vector3ValueEnd.y,vector3ValueStart.y));
+				tempValues.y=vector3ValueStart.y-Mathf.PingPong(timer*speed.y, Mathf.Max(vector3ValueEnd.y,vector3ValueStart.y)-Mathf.Min(vector3ValueEnd.y,vector3ValueStart.y));
 			else
-				tempValues.y=vector3ValueStart.y+Mathf.PingPong(timer*numberOfTimes.y, Mathf.Max(vector3ValueEnd.y,vector3ValueStart.y)-Mathf.Min(vector3ValueEnd.y,vector3ValueStart.y));
+				tempValues.y=vector3ValueStart.y+Mathf.PingPong(timer*speed.y, Mathf.Max(vector3ValueEnd.y,vector3ValueStart.y)-Mathf.Min(vector3ValueEnd.y,vector3ValueStart.y));
 			if(vector3ValueEnd.z<vector3ValueStart.z)
-				tempValues.z=vector3ValueStart.z-Mathf.PingPong(timer*numberOfTimes.z, Mathf.Max(vector3ValueEnd.z,vector3ValueStart.z)-Mathf.Min(vector3ValueEnd.z,vector3ValueStart.z));
+				tempValues.z=vector3ValueStart.z-Mathf.PingPong(timer*speed.z, Mathf.Max(vector3ValueEnd.z,vector3ValueStart.z)-Mathf.Min(vector3ValueEnd.z,vector3ValueStart.z));
 			else
-				tempValues.z=vector3ValueStart.z+Mathf.PingPong(timer*numberOfTimes.z, Mathf.Max(vector3ValueEnd.z,vector3ValueStart.z)-Mathf.Min(vector3ValueEnd.z,vector3ValueStart.z));
+				tempValues.z=vector3ValueStart.z+Mathf.PingPong(timer*speed.z, Mathf.Max(vector3ValueEnd.z,vector3ValueStart.z)-Mathf.Min(vector3ValueEnd.z,vector3ValueStart.z));
 
 			// When an axis has equal start and end, its range and speed are zero. These lines pin
 			// the axis to its start value so it never moves.
@@ -583,18 +583,18 @@ public class BGTween : MonoBehaviour
 			break;
 		case Type.Vector2:
 			IsUsingObjectReference(false);
-			Vector2 numberOfTimes2=Vector2.zero;
-			numberOfTimes2.x=(Mathf.Max(vector2ValueEnd.x,vector2ValueStart.x)-Mathf.Min(vector2ValueEnd.x,vector2ValueStart.x))*numberOfPingPongs/timeDuration*2;
-			numberOfTimes2.y=(Mathf.Max(vector2ValueEnd.y,vector2ValueStart.y)-Mathf.Min(vector2ValueEnd.y,vector2ValueStart.y))*numberOfPingPongs/timeDuration*2;
+			Vector2 speed2=Vector2.zero;
+			speed2.x=(Mathf.Max(vector2ValueEnd.x,vector2ValueStart.x)-Mathf.Min(vector2ValueEnd.x,vector2ValueStart.x))*numberOfPingPongs/timeDuration*2;
+			speed2.y=(Mathf.Max(vector2ValueEnd.y,vector2ValueStart.y)-Mathf.Min(vector2ValueEnd.y,vector2ValueStart.y))*numberOfPingPongs/timeDuration*2;
 			Vector2 tempValues2=new Vector2();
 			if(vector2ValueEnd.x<vector2ValueStart.x)
-				tempValues2.x=vector2ValueStart.x-Mathf.PingPong(timer*numberOfTimes2.x, Mathf.Max(vector2ValueEnd.x,vector2ValueStart.x)-Mathf.Min(vector2ValueEnd.x,vector2ValueStart.x));
+				tempValues2.x=vector2ValueStart.x-Mathf.PingPong(timer*speed2.x, Mathf.Max(vector2ValueEnd.x,vector2ValueStart.x)-Mathf.Min(vector2ValueEnd.x,vector2ValueStart.x));
 			else
-				tempValues2.x=vector2ValueStart.x+Mathf.PingPong(timer*numberOfTimes2.x, Mathf.Max(vector2ValueEnd.x,vector2ValueStart.x)-Mathf.Min(vector2ValueEnd.x,vector2ValueStart.x));
+				tempValues2.x=vector2ValueStart.x+Mathf.PingPong(timer*speed2.x, Mathf.Max(vector2ValueEnd.x,vector2ValueStart.x)-Mathf.Min(vector2ValueEnd.x,vector2ValueStart.x));
 			if(vector2ValueEnd.y<vector2ValueStart.y)
-				tempValues2.y=vector2ValueStart.y-Mathf.PingPong(timer*numberOfTimes2.y, Mathf.Max(vector2ValueEnd.y,vector2ValueStart.y)-Mathf.Min(vector2ValueEnd.y,vector2ValueStart.y));
+				tempValues2.y=vector2ValueStart.y-Mathf.PingPong(timer*speed2.y, Mathf.Max(vector2ValueEnd.y,vector2ValueStart.y)-Mathf.Min(vector2ValueEnd.y,vector2ValueStart.y));
 			else
-				tempValues2.y=vector2ValueStart.y+Mathf.PingPong(timer*numberOfTimes2.y, Mathf.Max(vector2ValueEnd.y,vector2ValueStart.y)-Mathf.Min(vector2ValueEnd.y,vector2ValueStart.y));
+				tempValues2.y=vector2ValueStart.y+Mathf.PingPong(timer*speed2.y, Mathf.Max(vector2ValueEnd.y,vector2ValueStart.y)-Mathf.Min(vector2ValueEnd.y,vector2ValueStart.y));
 
 			if(vector2ValueEnd.x==vector2ValueStart.x)
 				tempValues2.x=vector2ValueStart.x;
@@ -623,29 +623,29 @@ public class BGTween : MonoBehaviour
 		case Type.Color:
 			// Colour channels use the same per-axis formula as the vectors. x, y, z and w stand
 			// for r, g, b and a, and the Vector4 is converted to a Color when assigned.
-			Vector4 numberOfTimes3=Vector4.zero;
-			numberOfTimes3.x=(Mathf.Max(colorValueEnd.r,colorValueStart.r)-Mathf.Min(colorValueEnd.r,colorValueStart.r))*numberOfPingPongs/timeDuration*2;
-			numberOfTimes3.y=(Mathf.Max(colorValueEnd.g,colorValueStart.g)-Mathf.Min(colorValueEnd.g,colorValueStart.g))*numberOfPingPongs/timeDuration*2;
-			numberOfTimes3.z=(Mathf.Max(colorValueEnd.b,colorValueStart.b)-Mathf.Min(colorValueEnd.b,colorValueStart.b))*numberOfPingPongs/timeDuration*2;
-			numberOfTimes3.w=(Mathf.Max(colorValueEnd.a,colorValueStart.a)-Mathf.Min(colorValueEnd.a,colorValueStart.a))*numberOfPingPongs/timeDuration*2;
+			Vector4 speed3=Vector4.zero;
+			speed3.x=(Mathf.Max(colorValueEnd.r,colorValueStart.r)-Mathf.Min(colorValueEnd.r,colorValueStart.r))*numberOfPingPongs/timeDuration*2;
+			speed3.y=(Mathf.Max(colorValueEnd.g,colorValueStart.g)-Mathf.Min(colorValueEnd.g,colorValueStart.g))*numberOfPingPongs/timeDuration*2;
+			speed3.z=(Mathf.Max(colorValueEnd.b,colorValueStart.b)-Mathf.Min(colorValueEnd.b,colorValueStart.b))*numberOfPingPongs/timeDuration*2;
+			speed3.w=(Mathf.Max(colorValueEnd.a,colorValueStart.a)-Mathf.Min(colorValueEnd.a,colorValueStart.a))*numberOfPingPongs/timeDuration*2;
 			
 			Vector4 tempValues3=new Vector4();
 			if(colorValueEnd.r<colorValueStart.r)
-				tempValues3.x=colorValueStart.r-Mathf.PingPong(timer*numberOfTimes3.x, Mathf.Max(colorValueEnd.r,colorValueStart.r)-Mathf.Min(colorValueEnd.r,colorValueStart.r));
+				tempValues3.x=colorValueStart.r-Mathf.PingPong(timer*speed3.x, Mathf.Max(colorValueEnd.r,colorValueStart.r)-Mathf.Min(colorValueEnd.r,colorValueStart.r));
 			else
-				tempValues3.x=colorValueStart.r+Mathf.PingPong(timer*numberOfTimes3.x, Mathf.Max(colorValueEnd.r,colorValueStart.r)-Mathf.Min(colorValueEnd.r,colorValueStart.r));
+				tempValues3.x=colorValueStart.r+Mathf.PingPong(timer*speed3.x, Mathf.Max(colorValueEnd.r,colorValueStart.r)-Mathf.Min(colorValueEnd.r,colorValueStart.r));
 			if(colorValueEnd.g<colorValueStart.g)
-				tempValues3.y=colorValueStart.g-Mathf.PingPong(timer*numberOfTimes3.y, Mathf.Max(colorValueEnd.g,colorValueStart.g)-Mathf.Min(colorValueEnd.g,colorValueStart.g));
+				tempValues3.y=colorValueStart.g-Mathf.PingPong(timer*speed3.y, Mathf.Max(colorValueEnd.g,colorValueStart.g)-Mathf.Min(colorValueEnd.g,colorValueStart.g));
 			else
-				tempValues3.y=colorValueStart.g+Mathf.PingPong(timer*numberOfTimes3.y, Mathf.Max(colorValueEnd.g,colorValueStart.g)-Mathf.Min(colorValueEnd.g,colorValueStart.g));
+				tempValues3.y=colorValueStart.g+Mathf.PingPong(timer*speed3.y, Mathf.Max(colorValueEnd.g,colorValueStart.g)-Mathf.Min(colorValueEnd.g,colorValueStart.g));
 			if(colorValueEnd.b<colorValueStart.b)
-				tempValues3.z=colorValueStart.b-Mathf.PingPong(timer*numberOfTimes3.z, Mathf.Max(colorValueEnd.b,colorValueStart.b)-Mathf.Min(colorValueEnd.b,colorValueStart.b));
+				tempValues3.z=colorValueStart.b-Mathf.PingPong(timer*speed3.z, Mathf.Max(colorValueEnd.b,colorValueStart.b)-Mathf.Min(colorValueEnd.b,colorValueStart.b));
 			else
-				tempValues3.z=colorValueStart.b+Mathf.PingPong(timer*numberOfTimes3.z, Mathf.Max(colorValueEnd.b,colorValueStart.b)-Mathf.Min(colorValueEnd.b,colorValueStart.b));
+				tempValues3.z=colorValueStart.b+Mathf.PingPong(timer*speed3.z, Mathf.Max(colorValueEnd.b,colorValueStart.b)-Mathf.Min(colorValueEnd.b,colorValueStart.b));
 			if(colorValueEnd.a<colorValueStart.a)
-				tempValues3.w=colorValueStart.a-Mathf.PingPong(timer*numberOfTimes3.w, Mathf.Max(colorValueEnd.a,colorValueStart.a)-Mathf.Min(colorValueEnd.a,colorValueStart.a));
+				tempValues3.w=colorValueStart.a-Mathf.PingPong(timer*speed3.w, Mathf.Max(colorValueEnd.a,colorValueStart.a)-Mathf.Min(colorValueEnd.a,colorValueStart.a));
 			else
-				tempValues3.w=colorValueStart.a+Mathf.PingPong(timer*numberOfTimes3.w, Mathf.Max(colorValueEnd.a,colorValueStart.a)-Mathf.Min(colorValueEnd.a,colorValueStart.a));
+				tempValues3.w=colorValueStart.a+Mathf.PingPong(timer*speed3.w, Mathf.Max(colorValueEnd.a,colorValueStart.a)-Mathf.Min(colorValueEnd.a,colorValueStart.a));
 			
 			if(colorValueEnd.r==colorValueStart.r)
 				tempValues3.x=colorValueStart.r;
