@@ -43,9 +43,8 @@ public class LudoStandard : MonoBehaviour, Game
     {
         if (isGameRunning)
         {
-            // Layer 2 is Unity's Ignore Raycast layer, and inverting the mask hits every other
-            // layer.
-            int layerMask = 1 << 2;
+            // Inverting the Ignore Raycast layer's mask hits every other layer.
+            int layerMask = Physics.IgnoreRaycastLayer;
             layerMask = ~layerMask;
 
 
@@ -190,7 +189,7 @@ public class LudoStandard : MonoBehaviour, Game
         }
         else
         {
-            int layerMask = 1 << 2;
+            int layerMask = Physics.IgnoreRaycastLayer;
             layerMask = ~layerMask;
 
 

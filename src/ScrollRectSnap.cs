@@ -373,7 +373,7 @@ public class ScrollRectSnap : MonoBehaviour {
         while (timer < time) {
             for (int i = 0; i < objectsInScroller.Count; i++) {
                 if (i == minObjectsDistance)
-                    objectsInScroller[i].transform.localScale = Vector3.Lerp(objectsInScroller[i].transform.localScale, new Vector3(1, 1, 1), timer / time);
+                    objectsInScroller[i].transform.localScale = Vector3.Lerp(objectsInScroller[i].transform.localScale, Vector3.one, timer / time);
                 else
                     objectsInScroller[i].transform.localScale = Vector3.Lerp(objectsInScroller[i].transform.localScale, new Vector3(0.8f, 0.8f, 0.8f), timer / time);
             }
@@ -384,7 +384,7 @@ public class ScrollRectSnap : MonoBehaviour {
 
         for (int i = 0; i < objectsInScroller.Count; i++) {
             if (i == minObjectsDistance)
-                objectsInScroller[i].transform.localScale = new Vector3(1, 1, 1);
+                objectsInScroller[i].transform.localScale = Vector3.one;
             else
                 objectsInScroller[i].transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
         }

@@ -252,7 +252,7 @@ public class Soldier : MonoBehaviour {
     protected bool PathComplete() {
         // Distance is measured on the ground plane, ignoring height differences between field and
         // agent.
-        if (GetFlatField(fieldsOnPath[currentPoint].transform.position, agent.transform.position) <= agent.stoppingDistance + deltaStoping) {
+        if (GetFlatDistance(fieldsOnPath[currentPoint].transform.position, agent.transform.position) <= agent.stoppingDistance + deltaStoping) {
             if (!agent.hasPath || agent.velocity.sqrMagnitude == 0f) {
                 return true;
             }
@@ -261,8 +261,8 @@ public class Soldier : MonoBehaviour {
         return false;
     }
 
-    float GetFlatField(Vector3 SoldPos, Vector3 agentPos) {
-        Vector3 temp = new Vector3(SoldPos.x, agentPos.y, SoldPos.z);
+    float GetFlatDistance(Vector3 fieldPos, Vector3 agentPos) {
+        Vector3 temp = new Vector3(fieldPos.x, agentPos.y, fieldPos.z);
 
         return Vector3.Distance(temp, agentPos);
     }
