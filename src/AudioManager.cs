@@ -15,7 +15,7 @@ public class AudioManager : MonoBehaviour
     public static AudioManager instance;
     private AudioSource backgroundMusic;
     private AudioSource soundEffects;
-    private AudioClip basemantSound;
+    private AudioClip savedMusicClip;
 
     public Dictionary<string, AudioClip> clips;
 
@@ -280,16 +280,16 @@ public class AudioManager : MonoBehaviour
     /// </summary>
     public void StartCinematik()
     {
-        basemantSound = backgroundMusic.clip;
+        savedMusicClip = backgroundMusic.clip;
         ChangeBackgroundSound("HELLO IT Cinematic 2");
         backgroundMusic.loop = false;
     }
 
     public void StopCinematik()
     {
-        // Restarts the saved clip from its beginning. Before any StartCinematik, basemantSound is
+        // Restarts the saved clip from its beginning. Before any StartCinematik, savedMusicClip is
         // null.
-        backgroundMusic.clip = basemantSound;
+        backgroundMusic.clip = savedMusicClip;
         backgroundMusic.loop = true;
         backgroundMusic.Play();
     }

@@ -73,7 +73,7 @@ public class GoogleAds : MonoBehaviour
     }
     public void ShowRewardedAds()
     {
-        ShowRewardBasedAdd();
+        ShowRewardBasedAd();
     }
 
     public void RequestRewardedAds()
@@ -84,7 +84,7 @@ public class GoogleAds : MonoBehaviour
     }
 
 
-    private void ShowRewardBasedAdd()
+    private void ShowRewardBasedAd()
     {
         // When nothing is loaded, this shows the interstitial instead and logs an error. No reward
         // callback follows.
